@@ -1,0 +1,7 @@
+using UnityEngine;
+
+using GalleNo.FoodTruck;
+
+
+public class LoadAllDishes : MonoBehaviour {
+}

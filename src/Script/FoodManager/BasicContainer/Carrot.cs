@@ -1,0 +1,2 @@
+public class Carrot : GalleNo.FoodTruck.Creator {
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ScrollBarSender : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
