@@ -67,7 +67,7 @@ namespace GalleNo.FoodTruck {
                 if(achievement.IsRewardAvailable())
                 {
                     SoundsManager.PlaySound(SoundsName.menu1);
-                    if(achievement.rewardType == AchievementReward.Coins)
+                    if(achievement.rewardType == RewardType.Coins)
                     {
                         UserCareer.Instance.AddMoney(achievement.rewardValue);
                     }

@@ -683,7 +683,7 @@ namespace GalleNo.FoodTruck {
         List<BMIngredient> ingredients = containers[i].GetIngredients();
 
         for (int j = 0; j < ingredients.Count; j++) {
-          if (ingredients[j].type == BMIngredient.Type.Cereal) {
+          if (ingredients[j].type == BMIngredient.Type.Bowl) {
             types[i] = 0;
             break;
           } else if (ingredients[j].type == BMIngredient.Type.Milk) {

@@ -24,7 +24,8 @@ namespace GalleNo.FoodTruck
 			Dirt,
 			Trash,
 			Gratulations,
-			LevelTime
+			LevelTime,
+			None
 		}
 			
 		private static List<Tutorial> tutorialList = new List<Tutorial>(10);
