@@ -99,7 +99,7 @@ namespace host
 		/// <summary>Tutorials (Scenes.Tutorials.cs) add their objects to the Gameplay scene here.</summary>
 		static partial void BuildTutorials(GameplayRefs refs);
 
-		// Menu card: name, ingredients "Type[/State]" (Normal if no state). Single ones first where a combined one uses them.
+		// Menu card (index = dish id, /work/plan/DISHES.md): name, ingredients "Type[/State]" (Normal if no state).
 		static readonly (string name, string parts)[] DishTable =
 		{
 			("Bowl", "Bowl"), ("Milk", "Milk"), ("Sausage bowl", "Bowl Sausage/Fried"), ("Sausage", "Sausage"),

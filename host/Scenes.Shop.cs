@@ -26,12 +26,12 @@ namespace host
 			return s;
 		}
 
-		// A row of the list (BMEquipmentItem or BMUpgradeItem): its name, marks (arrow, shadow, right shadow), level and icons.
+		// A row of the list (BMEquipmentItem or BMUpgradeItem): its name ("<row>Name"), marks (arrow, shadow, right shadow), level and icons.
 		static void Row(Transform row, int index, out Text name, out Image[] marks, out Image level, out RectTransform icon, out RectTransform iconBG)
 		{
 			row.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -110f * index);
 			row.GetComponent<RectTransform>().sizeDelta = new Vector2(400f, 110f);
-			name = NewText(row, "Name");
+			name = NewText(row, row.name + "Name");
 			marks = new[] { NewImage(row, "Arrow"), NewImage(row, "Shadow"), NewImage(row, "RightShadow") };
 			level = NewImage(row, "Level");
 			icon = NewImage(row, "Icon").rectTransform;

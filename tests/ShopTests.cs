@@ -1,16 +1,20 @@
 using System.IO;
+using System.Reflection;
+using GalleNo.FoodTruck;
 using host;
 using UnityEngine;
 using Xunit;
 
 namespace tests
 {
-	// Issue 9: the shop, through the host's commands on an in-process game with its own save folder.
+	// Issue 9: the shop, through the host's commands on an in-process game with its own save folder
+	// (BMApplicationData loads the career on its first start only: set as a new process has it).
 	public class ShopTests
 	{
 		static Game NewGame(params string[] commands)
 		{
 			var game = new Game(Directory.CreateTempSubdirectory("foodtruck").FullName);
+			typeof(BMApplicationData).GetField("firstInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
 			game.Start();
 			game.Wait(6f);
 			Run(game, commands);
@@ -61,7 +65,7 @@ namespace tests
 			s = Run(game, "tap UpgradeButton", "wait 3", "show", "show Upgrade2");
 			Assert.Contains("Money: 850", s);
 			Assert.Contains("children: InUse\n", s);
-			Assert.Equal(43f, GalleNo.FoodTruck.BMUserCareer.GetWaitingTime());
+			Assert.Equal(43f, BMUserCareer.GetWaitingTime());
 			s = Run(game, "tap Upgrade0", "show DecorationCard", "tap BackButton");
 			Assert.Contains("UpgradeButton (off)", s);
 			Assert.Equal(5, PlayerPrefs.GetInt("FT_Decoration1Bought", 0));
@@ -76,7 +80,7 @@ namespace tests
 			Assert.Contains("BuyCandy is not interactable", s);
 			Assert.Contains("children: Candy1, Candy2, Candy3\n", s);
 			Assert.Contains("Money: 1010", s);
-			Assert.Equal(3, GalleNo.FoodTruck.BMUserCareer.candyCurrNum);
+			Assert.Equal(3, BMUserCareer.candyCurrNum);
 		}
 	}
 }

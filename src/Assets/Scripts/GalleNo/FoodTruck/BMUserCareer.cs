@@ -286,8 +286,7 @@ namespace GalleNo.FoodTruck
             UserCareer.Instance.Load();
             Achievements.Load();
             StatisticsManager.Load();
-            if (PlayerPrefs.HasKey("FT_TutorialWelcome"))
-                Tutorial.Load();
+            Tutorial.Load();
 
             UpdateAll();
         }
