@@ -19,7 +19,7 @@ namespace host
 			SceneManager.RegisterScene(BMScenesList.Decoration, BuildDecoration);
 		}
 
-		static Sprite[] Sprites(string prefix, int count)
+		static Sprite[] ShopSprites(string prefix, int count)
 		{
 			var s = new Sprite[count];
 			for (int i = 0; i < count; i++) s[i] = Placeholder(prefix + i);
@@ -27,7 +27,7 @@ namespace host
 		}
 
 		// A row of the list (BMEquipmentItem or BMUpgradeItem): its name ("<row>Name"), marks (arrow, shadow, right shadow), level and icons.
-		static void Row(Transform row, int index, out Text name, out Image[] marks, out Image level, out RectTransform icon, out RectTransform iconBG)
+		static void ShopRow(Transform row, int index, out Text name, out Image[] marks, out Image level, out RectTransform icon, out RectTransform iconBG)
 		{
 			row.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -110f * index);
 			row.GetComponent<RectTransform>().sizeDelta = new Vector2(400f, 110f);
@@ -67,7 +67,7 @@ namespace host
 			layout.scrollRect = scrollRect;
 			scrollRect.content = layout.GetComponent<RectTransform>();
 			layout.GetComponent<RectTransform>().sizeDelta = new Vector2(400f, 110f * BMEquipmentParam.eMax);
-			Sprite[] levels = Sprites("Level", 5), icons = Sprites("Icon", 6);
+			Sprite[] levels = ShopSprites("Level", 5), icons = ShopSprites("Icon", 6);
 			equipmentScroll.items = new BMEquipmentItem[BMEquipmentParam.eMax];
 			for (int i = 0; i < BMEquipmentParam.eMax; i++)
 			{
@@ -77,7 +77,7 @@ namespace host
 				kitchenItem.equipmentId = i;
 				BMEquipmentItem item = equipmentScroll.items[i] = toggle.gameObject.AddComponent<BMEquipmentItem>();
 				item.equipmentParamID = i;
-				Row(toggle.transform, i, out item.name, out Image[] marks, out item.upgradeLevel, out item.icon, out item.iconBG);
+				ShopRow(toggle.transform, i, out item.name, out Image[] marks, out item.upgradeLevel, out item.icon, out item.iconBG);
 				item.activeArrow = marks[0]; item.activeShadow = marks[1]; item.rightShadow = marks[2];
 				item.upgradeLevelSprite = levels;
 				item.upgradeIcon = icons;
@@ -88,7 +88,7 @@ namespace host
 			screen.verticalLayout = layout;
 
 			Transform decorationList = NewUI("DecorationList", scrollRect.transform).transform;
-			Sprite[] decorationLevels = Sprites("Level", 4), decorationIcons = Sprites("DecorationIcon", 4);
+			Sprite[] decorationLevels = ShopSprites("Level", 4), decorationIcons = ShopSprites("DecorationIcon", 4);
 			decorationScroll.items = new BMUpgradeItem[BMDecorationParam.eMax];
 			for (int i = 0; i < BMDecorationParam.eMax; i++)
 			{
@@ -96,7 +96,7 @@ namespace host
 				Button button = NewButton(decorationList, "Decoration" + BMDecorationParam.nameXML[i], () => decorationScroll.Active(id));
 				BMUpgradeItem item = decorationScroll.items[i] = button.gameObject.AddComponent<BMUpgradeItem>();
 				item.decorationParamID = i;
-				Row(button.transform, BMEquipmentParam.eMax + i, out item.name, out Image[] marks, out item.upgradeLevel, out RectTransform icon, out RectTransform iconBG);
+				ShopRow(button.transform, BMEquipmentParam.eMax + i, out item.name, out Image[] marks, out item.upgradeLevel, out RectTransform icon, out RectTransform iconBG);
 				item.activeArrow = marks[0]; item.activeShadow = marks[1]; item.rightShadow = marks[2];
 				item.icon = new[] { icon };
 				item.iconBG = new[] { iconBG };
