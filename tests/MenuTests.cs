@@ -93,5 +93,13 @@ namespace tests
 			Assert.Contains("ShopLabel: Shop", s);
 			Assert.Contains("scenes: Info*\nsounds:", s);
 		}
+
+		[Fact]
+		public void EncyclopediaListsCombinedDishesWithIngredientsAndMarksLockedOnes()
+		{
+			string s = Run("load Encyklopedia; show");
+			Assert.Contains("EncyklopediaDescription(Clone): Sausage bowl = Bowl + Fried sausage\n", s);
+			Assert.Contains("EncyklopediaDescription(Clone): Bone bowl (locked) = Bowl + Bone (locked)\n", s);
+		}
 	}
 }

@@ -21,7 +21,7 @@ public static class SoundsManager
 	static readonly string[] loopSounds =
 	{
 		SoundsName.background_amusementpark, SoundsName.background_beach, SoundsName.background_menu,
-		SoundsName.background_mountains, SoundsName.background_park, SoundsName.coins, SoundsName.countdown,
+		SoundsName.background_mountains, SoundsName.background_park, SoundsName.countdown,
 		SoundsName.milk_start, SoundsName.salad_chopping, SoundsName.client_walk_1, SoundsName.client_walk_2,
 		SoundsName.toaster_fry_start, SoundsName.roll_fry, SoundsName.sausage_fry, SoundsName.prepare_frying_pan
 	};
