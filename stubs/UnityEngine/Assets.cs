@@ -116,8 +116,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return D.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return D.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return D.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return D.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
 		public static void DeleteAll() { D.Clear(); Save(); }
 		public static void Save()
 		{

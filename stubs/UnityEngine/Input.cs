@@ -31,8 +31,6 @@ namespace UnityEngine
 		public static void SetMouse(Vector2 screenPosition, bool pressedButton) { mouse = screenPosition; button = pressedButton; }
 		/// <summary>The key reads as pressed (GetKeyDown) during the next frame only.</summary>
 		public static void PressKey(KeyCode key) { pendingKeys.Add(key); }
-		/// <summary>The GameObject whose collider is under the mouse (as of the last frame).</summary>
-		public static GameObject hovered { get { return hover; } }
 
 		internal static void Reset() { mouse = Vector3.zero; button = wasButton = down = up = false; pendingKeys.Clear(); keys.Clear(); hover = pressed = null; }
 
@@ -89,7 +87,6 @@ namespace UnityEngine
 		public static int height { get; private set; }
 		public static float dpi { get; set; }
 		public static bool fullScreen { get; set; }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		internal static void Reset() { width = 1280; height = 720; dpi = 160f; fullScreen = false; }
 	}
 

@@ -156,7 +156,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int fullPathHash, shortNameHash;
-		public int nameHash { get { return fullPathHash; } }
 		public float length, normalizedTime, speed;
 		public bool loop;
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == fullPathHash || h == shortNameHash; }

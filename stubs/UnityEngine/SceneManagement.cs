@@ -16,7 +16,6 @@ namespace UnityEngine.SceneManagement
 		public bool isLoaded { get { return d != null && d.loaded; } }
 		public int buildIndex { get { return d != null ? d.buildIndex : -1; } }
 		public int handle { get { return d != null ? d.handle : 0; } }
-		public bool IsValid() { return d != null; }
 		internal SceneData Data { get { return d; } }
 		public static bool operator ==(Scene a, Scene b) { return a.d == b.d; }
 		public static bool operator !=(Scene a, Scene b) { return a.d != b.d; }

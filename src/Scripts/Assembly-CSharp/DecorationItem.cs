@@ -35,14 +35,12 @@ namespace GalleNo.FoodTruck {
         public void Upgrade(int level) {
             BMDecorationParam param = this.GetParam();
             float price = param.GetUpgradePrice(level);
-            if (param.IsAvailable(level) || level < 0 || level >= param.Count() || price > UserCareer.Instance.Money) return;
+            if (param.IsAvailable(level) || level < 0 || level >= param.Count() || !UserCareer.Instance.TakeMoney(price)) return;
 
-            UserCareer.Instance.TakeMoney(price);
             param.Unlock(level);
             param.SetCurrentLevel(level);
             BMUserCareer.UpdateInteriorUpgrade();
             BMUserCareer.Save();
-            UserCareer.Instance.Save();
 
             this.Show();
         }

@@ -13,8 +13,8 @@ namespace GalleNo.FoodTruck
 {
     public static class BMUserCareer
     {
-        public static BMEquipmentParam[] equipment = CreateEquipment();
-        public static BMDecorationParam[] decorationUpgrade = CreateDecorations();
+        public static BMEquipmentParam[] equipment = CreateParams<BMEquipmentParam>(BMEquipmentParam.eMax);
+        public static BMDecorationParam[] decorationUpgrade = CreateParams<BMDecorationParam>(BMDecorationParam.eMax);
         public static BMLevelInfo[] levelInfo = new BMLevelInfo[0];
         public static List<int> newUnlockList = new List<int>();     // equipment ids unlocked by the last opened level
 
@@ -48,19 +48,11 @@ namespace GalleNo.FoodTruck
         static XmlDocument careerDocument;
         static bool initialized;
 
-        static BMEquipmentParam[] CreateEquipment()
+        static T[] CreateParams<T>(int count) where T : new()
         {
-            BMEquipmentParam[] list = new BMEquipmentParam[BMEquipmentParam.eMax];
+            T[] list = new T[count];
             for (int i = 0; i < list.Length; i++)
-                list[i] = new BMEquipmentParam();
-            return list;
-        }
-
-        static BMDecorationParam[] CreateDecorations()
-        {
-            BMDecorationParam[] list = new BMDecorationParam[BMDecorationParam.eMax];
-            for (int i = 0; i < list.Length; i++)
-                list[i] = new BMDecorationParam();
+                list[i] = new T();
             return list;
         }
 
@@ -203,17 +195,18 @@ namespace GalleNo.FoodTruck
         {
             if (!initialized)
                 Initialize();
-
-            ReadParams();
+            else
+                ReadParams();
             foreach (BMLevelInfo info in levelInfo)
                 info.Reset();
             if (levelInfo.Length > 0)
                 levelInfo[0].available = true;
 
             foreach (BMDecorationParam param in decorationUpgrade)
+            {
                 param.Unlock(0);                 // basic decorations, level 0 is free
-            foreach (BMDecorationParam param in decorationUpgrade)
                 param.SetCurrentLevel(0);
+            }
 
             newUnlockList.Clear();
             currentLevel = 1;
@@ -233,11 +226,9 @@ namespace GalleNo.FoodTruck
             UpdateAll();
         }
 
-        // The saved game over a new game (what is not saved keeps its new-game value)
+        // The saved game over a new game (callers Reset first; what is not saved keeps its new-game value)
         public static void Load()
         {
-            Reset();
-
             currentLevel = PlayerPrefs.GetInt("FT_CurrentLevel", currentLevel);
             languageId = PlayerPrefs.GetInt("FT_Language", languageId);
             congratulationScreen = PlayerPrefs.GetInt("FT_Congratulation", congratulationScreen ? 1 : 0) != 0;
@@ -345,8 +336,6 @@ namespace GalleNo.FoodTruck
 
         static void UpdateAll()
         {
-            UpdateWaitingTime();
-            UpdateTipAmount();
             UpdateEquipmentUpgrade();
             UpdateInteriorUpgrade();
         }
