@@ -23,7 +23,8 @@ namespace tests
 		public void ExitQuestionYesSavesAndQuits()
 		{
 			string data = HostRun.NewData();
-			string s = HostRun.Run(data, Menu + "key escape; show; tap YesButton; show");
+			// a No first: the main menu is current again, so Escape asks again
+			string s = HostRun.Run(data, Menu + "key escape; tap NoButton; key escape; show; tap YesButton; show");
 			Assert.Contains("scenes: MainMenu*, MenuBar, YesNo", s);
 			Assert.Contains("Question: Do you really want to quit", s);
 			Assert.EndsWith("> tap YesButton\n", s.Replace("> show\n", "").Replace("> quit\n", ""));
@@ -77,9 +78,11 @@ namespace tests
 		[Fact]
 		public void CreditsShowTitleVersionAndText()
 		{
-			string s = Run("tap SettingsButton; tap CreditsButton; show; tap BackButton; show");
+			// back from Credits and from a dialog, Settings is current and answers again
+			string s = Run("tap SettingsButton; tap CreditsButton; show; tap BackButton; show; tap QuitButton; tap NoButton; tap MusicButton; show");
 			Assert.Matches(@"CreditsText: Food Truck \|  \| Version [\d.]+ \| \S", s);
 			Assert.Contains("SettingsTitle: Settings", s);
+			Assert.Contains("MusicOff: Off", s);
 		}
 
 		[Fact]

@@ -5,7 +5,8 @@ using UnityEngine.SceneManagement;
 namespace GalleNo.FoodTruck {
 
   // Base of every menu screen: the current and parent screen, enabling (a disabled
-  // screen's buttons do not answer: its CanvasGroup), showing, and the scene helpers.
+  // screen's buttons do not answer: its CanvasGroup; enabling runs the screen's onEnable setup),
+  // showing, and the scene helpers.
   public class UIScreen : MonoBehaviour {
 
     public static UIScreen currentScreen;
@@ -19,17 +20,18 @@ namespace GalleNo.FoodTruck {
     private static List<AsyncOperation> loadingScenes = new List<AsyncOperation> ();
 
     public virtual void onEnable () {
-      EnableScreen ();
+      CanvasGroup group = GetCanvasGroup ();
+      group.interactable = true;
+      group.blocksRaycasts = true;
     }
 
     public virtual void onDisable () {
       DisableScreen ();
     }
 
+    // a screen enabled again (a dialog or sub-screen handing back) is current again, with its own setup
     public virtual void EnableScreen () {
-      CanvasGroup group = GetCanvasGroup ();
-      group.interactable = true;
-      group.blocksRaycasts = true;
+      onEnable ();
     }
 
     public virtual void DisableScreen () {

@@ -58,8 +58,9 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
+			SceneData s = Engine.scenes.FirstOrDefault(x => x.loaded && x.name == sceneName);
 			var op = new AsyncOperation();
-			Engine.asyncOps.Add((op, () => { SceneData s = Engine.scenes.FirstOrDefault(x => x.loaded && x.name == sceneName); if (s != null) Engine.Unload(s); }, Time.frameCount));
+			Engine.asyncOps.Add((op, () => { if (s != null && s.loaded) Engine.Unload(s); }, Time.frameCount));
 			return op;
 		}
 	}
