@@ -122,6 +122,7 @@ namespace host
 			BuyCandyBtn candyBtn = candy.gameObject.AddComponent<BuyCandyBtn>();
 			candy.onClick.AddListener(candyBtn.BuyCandy);
 			candyBtn.priceText = NewText(candy.transform, "CandyPrice");
+			buy.candyButton = candyBtn;
 			candyBtn.fillBar = NewUI("CandyBar", candy.transform).transform;
 			for (int i = 0; i < BMUserCareer.candyMaxNum; i++) NewImage(candyBtn.fillBar, "Candy" + (i + 1));
 

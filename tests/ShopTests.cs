@@ -75,11 +75,16 @@ namespace tests
 		[Fact]
 		public void CandiesAreBoughtUpToTheirMaximum()
 		{
-			Game game = NewGame("tap ConsoleButton", "tap 2", "tap 0", "tap 0", "tap BackButton", "tap KitchenButton");
-			string s = Run(game, "tap BuyCandy", "tap BuyCandy", "tap BuyCandy", "tap BuyCandy", "wait 3", "show", "show CandyBar");
+			// 100 coins: a candy (30) and two upgrades (25 each) leave 20, too little for a second candy
+			Game game = NewGame("tap KitchenButton", "tap BuyCandy", "tap EquipmentFryingPan", "tap UpgradeButton", "tap EquipmentMilkDispenser", "tap UpgradeButton");
+			Assert.Contains("BuyCandy is not interactable", Run(game, "tap BuyCandy"));
+			Assert.Equal(1, BMUserCareer.candyCurrNum);
+			// console 200: 1000 coins; after an upgrade, candies are still bought up to the maximum
+			string s = Run(game, "tap BackButton", "tap ConsoleButton", "tap 2", "tap 0", "tap 0", "tap BackButton", "tap KitchenButton",
+				"tap EquipmentBowls", "tap UpgradeButton", "tap BuyCandy", "tap BuyCandy", "tap BuyCandy", "wait 3", "show", "show CandyBar");
 			Assert.Contains("BuyCandy is not interactable", s);
 			Assert.Contains("children: Candy1, Candy2, Candy3\n", s);
-			Assert.Contains("Money: 1010", s);
+			Assert.Contains("Money: 935", s);
 			Assert.Equal(3, BMUserCareer.candyCurrNum);
 		}
 	}

@@ -8,6 +8,7 @@ namespace GalleNo.FoodTruck {
     public class BuyUpgradeBtn : MonoBehaviour {
         public BMEquipmentScroll scroll;
         public Text priceText;
+        public BuyCandyBtn candyButton;
 
         BMEquipmentItem Item() {
             return scroll.items[scroll.GetCurrentItem()];
@@ -34,6 +35,7 @@ namespace GalleNo.FoodTruck {
             Item().UpdateItem();
             BMEquipmentScreen.UpdateProgress();
             BMTutorialEquipment.UpgradeButton();
+            candyButton.Awake(); // the candy button checks the wallet again, as after its own purchase
         }
     }
 }
