@@ -206,7 +206,7 @@ namespace host
 
 		// ---------- reading the screen ----------
 
-		/// <summary>Loaded scenes (* = active), every visible Text as "NAME: text", the sounds playing (a muted source plays unheard, so it is left out).</summary>
+		/// <summary>Loaded scenes (* = active), every visible Text as "NAME: text", the sounds playing (a source muted, or whose mixer group is, plays unheard, so it is left out).</summary>
 		public string Show()
 		{
 			var o = new StringBuilder();
@@ -219,7 +219,7 @@ namespace host
 					if (t.isActiveAndEnabled && !string.IsNullOrWhiteSpace(t.text) && Visible(g))
 						o.Append(g.name).Append(": ").Append(OneLine(t.text)).Append('\n');
 			var sounds = Engine.LiveObjects().SelectMany(g => g.GetComponents<AudioSource>())
-				.Where(a => a.isPlaying && a.volume > 0f).Select(a => a.clip.name + (a.loop ? " (loop)" : "")).ToList();
+				.Where(a => a.isPlaying && a.audibleVolume > 0f).Select(a => a.clip.name + (a.loop ? " (loop)" : "")).ToList();
 			o.Append("sounds: ").Append(sounds.Count == 0 ? "-" : string.Join(", ", sounds)).Append('\n');
 			return o.ToString();
 		}

@@ -361,6 +361,7 @@ namespace host
 			a.clip = new AudioClip(clip, 1f);
 			a.loop = loop;
 			a.playOnAwake = false;
+			a.outputAudioMixerGroup = SoundsManager.GetSoundSource(SoundsName.menu1).outputAudioMixerGroup; // the Sound group, as every sound
 			return a;
 		}
 

@@ -40,6 +40,12 @@ namespace tests
 			Assert.DoesNotContain("music_menu", s);
 			Assert.Contains("MusicOff: Off", s);
 			Assert.Contains("SoundOff: Off", s);
+			// music on, sound off: a level's music plays, the milk dispenser fills unheard; Sound on in the pause, it is heard
+			s = HostRun.Run(data, Menu + "tap SettingsButton; tap MusicButton; tap BackButton; tap ConsoleButton; tap 9; tap 9; tap 9; tap BackButton; "
+				+ "tap PlayButton; wait 1; tap \"Level 1\"; wait 9; tap MilkDispenser; wait 1; show; tap PauseButton; tap SoundButton; tap ResumeButton; show");
+			Assert.Contains("MilkDispenser: filling", s);
+			Assert.Contains("sounds: music_mouintains (loop)\n", s);
+			Assert.Contains("sounds: milk_start (loop), ", s);
 		}
 
 		[Fact]

@@ -133,6 +133,8 @@ namespace UnityEngine
 		[NonSerialized] float position;
 		public bool isPlaying { get { return playing; } }
 		public float time { get { return position; } set { position = value; } }
+		/// <summary>Stand-in only: the level heard, the source's volume through its mixer group.</summary>
+		public float audibleVolume { get { return outputAudioMixerGroup != null ? volume * outputAudioMixerGroup.Gain : volume; } }
 
 		public void Play()
 		{
@@ -276,5 +278,22 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-	public class AudioMixerGroup : Object { public AudioMixerGroup(string name) { this.name = name; } }
+	/// <summary>Exposed parameters by name; a group's volume is the parameter named after it ("Sound" → "SoundVolume"), in decibels.</summary>
+	public class AudioMixer : Object
+	{
+		internal readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+		public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
+	}
+
+	public class AudioMixerGroup : Object
+	{
+		public AudioMixer audioMixer { get; private set; }
+		/// <summary>Stand-in only: a group of `mixer` named `name`.</summary>
+		public AudioMixerGroup(string name, AudioMixer mixer) { this.name = name; audioMixer = mixer; }
+		/// <summary>Stand-in only: the group's volume as a factor (0 dB → 1, -80 dB → 0).</summary>
+		internal float Gain
+		{
+			get { float db; return !audioMixer.parameters.TryGetValue(name + "Volume", out db) ? 1f : db <= -80f ? 0f : (float)Math.Pow(10.0, db / 20.0); }
+		}
+	}
 }

@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Audio;
 
 /// <summary>
 /// Plays the sounds and the music by name (a SoundsName constant = the name of an AudioClip).
 /// Init creates the object "Sounds" that survives scene loads: its AudioSourceGenerator (path "Sounds")
 /// adds one AudioSource for each clip that Resources holds under "Sounds/", found here by clip name.
 /// Music (names starting with "music_") plays one at a time, with fades. SoundVolume and MusicVolume
-/// are in decibels (0 on, -80 off), applied to the sources and saved in PlayerPrefs.
+/// are in decibels (0 on, -80 off), the volumes of the mixer groups Sound and Music that every sound
+/// plays through (a copy too: CopyAudioSource), and saved in PlayerPrefs.
 /// </summary>
 public static class SoundsManager
 {
@@ -28,8 +30,8 @@ public static class SoundsManager
 
 	static GameObject soundsObject;
 	static Fader fader;
+	static AudioMixer mixer;
 	static readonly Dictionary<string, AudioSource> sources = new Dictionary<string, AudioSource>();
-	static readonly List<AudioSource> copies = new List<AudioSource>();
 	static readonly HashSet<string> missing = new HashSet<string>();
 	static float soundVolume;
 	static float musicVolume;
@@ -76,11 +78,13 @@ public static class SoundsManager
 		Object.DontDestroyOnLoad(soundsObject);
 		AudioSourceGenerator generator = soundsObject.AddComponent<AudioSourceGenerator>();
 		generator.path = SoundsPath;
+		mixer = new AudioMixer();
+		generator.group = new AudioMixerGroup("Sound", mixer);
+		AudioMixerGroup musicGroup = new AudioMixerGroup("Music", mixer);
 		generator.Create();
 		fader = soundsObject.AddComponent<Fader>();
 
 		sources.Clear();
-		copies.Clear();
 		currentMusic = null;
 		foreach (AudioSource source in soundsObject.GetComponentsInChildren<AudioSource>())
 		{
@@ -88,6 +92,7 @@ public static class SoundsManager
 			string name = source.clip.name;
 			source.playOnAwake = false;
 			source.loop = IsMusic(name) || System.Array.IndexOf(loopSounds, name) >= 0;
+			if (IsMusic(name)) source.outputAudioMixerGroup = musicGroup;
 			sources.Add(name, source);
 		}
 
@@ -140,9 +145,7 @@ public static class SoundsManager
 		target.playOnAwake = false;
 		target.loop = source.loop;
 		target.pitch = source.pitch;
-		target.volume = ToLinear(soundVolume);
-		copies.RemoveAll(c => c == null);
-		if (!copies.Contains(target)) copies.Add(target);
+		target.volume = source.volume;
 	}
 
 	/// <summary>
@@ -189,24 +192,10 @@ public static class SoundsManager
 		return name != null && name.StartsWith(MusicPrefix);
 	}
 
-	/// <summary>Decibels to the linear volume of an AudioSource: 0 dB → 1, -80 dB (off) → 0.</summary>
-	static float ToLinear(float decibels)
-	{
-		return decibels <= MinVolume ? 0f : (float)System.Math.Pow(10.0, decibels / 20.0);
-	}
-
 	static void ApplyVolumes()
 	{
-		foreach (KeyValuePair<string, AudioSource> pair in sources)
-		{
-			if (pair.Value == null) continue;
-			pair.Value.volume = IsMusic(pair.Key) ? fader.GetLevel(pair.Value) * ToLinear(musicVolume) : ToLinear(soundVolume);
-		}
-		copies.RemoveAll(c => c == null);
-		foreach (AudioSource copy in copies)
-		{
-			copy.volume = ToLinear(soundVolume);
-		}
+		mixer.SetFloat(SoundVolumeKey, soundVolume);
+		mixer.SetFloat(MusicVolumeKey, musicVolume);
 	}
 
 	/// <summary>Fades music sources on the sounds object, frame by frame.</summary>
@@ -241,7 +230,7 @@ public static class SoundsManager
 		{
 			Cancel(source);
 			levels[source] = level;
-			source.volume = level * ToLinear(musicVolume);
+			source.volume = level;
 		}
 
 		/// <summary>Moves the source's level to `to` over `duration` seconds, then stops it if `stop`.</summary>
@@ -266,7 +255,7 @@ public static class SoundsManager
 		void Apply(Fade fade, bool end)
 		{
 			float level = end ? fade.to : fade.Level;
-			fade.source.volume = level * ToLinear(musicVolume);
+			fade.source.volume = level;
 			if (!end) return;
 			fades.Remove(fade);
 			if (fade.stop)
