@@ -370,7 +370,7 @@ namespace host
 			new GameObject("MenuCard").AddComponent<BMMenuCard>().dishes = dishes;
 			var screen = NewScreen<EncyklopediaScreen>("Encyklopedia");
 			Transform t = screen.transform;
-			NewLabel(t, "EncyklopediaTitle", "TID_ENCYCLOPEDIA");
+			Text title = NewLabel(t, "EncyklopediaTitle", "TID_ENCYCLOPEDIA");
 			NewLabel(t, "DishesLabel", "TID_DISHES");
 			NewLabel(t, "IngredientsLabel", "TID_INGREDIENTS");
 			var builder = screen.gameObject.AddComponent<EncyklopediaContentBuilder>();
@@ -378,6 +378,19 @@ namespace host
 			builder.viewPort.sizeDelta = new Vector2(600f, 400f);
 			builder.content = NewUI("Content", builder.viewPort);
 			builder.verticalScroll = NewUI("EncyklopediaScrollbar", t, typeof(Scrollbar)).GetComponent<Scrollbar>();
+			// the list's ScrollRect: the content hangs from the view's top; the title stands above the list
+			// (`drag Viewport EncyklopediaTitle` moves the list up by that distance)
+			ScrollRect list = builder.viewPort.gameObject.AddComponent<ScrollRect>();
+			list.content = builder.content.GetComponent<RectTransform>();
+			list.content.anchorMin = new Vector2(0f, 1f);
+			list.content.anchorMax = new Vector2(1f, 1f);
+			list.content.pivot = new Vector2(0.5f, 1f);
+			list.content.sizeDelta = Vector2.zero;
+			list.content.anchoredPosition = Vector2.zero;
+			list.horizontal = false;
+			list.verticalScrollbar = builder.verticalScroll;
+			list.onValueChanged.AddListener(v => builder.OnScrollingContent());
+			((RectTransform)title.transform).anchoredPosition = new Vector2(0f, 400f);
 		}
 
 		// ---------- Gameplay ----------
@@ -676,9 +689,7 @@ namespace host
 			NewButton(t, "NextCustomerButton", hud.CallNextCustomer);
 			hud.CustomerManager = r.customers;
 			hud.backgroundEffect = dim;
-			GameObject fps = NewText(t, "FPS").gameObject;          // debug overlay, off as in a release build
-			fps.AddComponent<HUDFPS>();
-			fps.SetActive(false);
+			NewText(t, "FPS").gameObject.AddComponent<HUDFPS>();
 		}
 	}
 }

@@ -3,7 +3,7 @@
 // the objects their fields reference, blank placeholder sprites, Buttons wired to the screen methods, and fixed
 // labels as SetLabelText objects. What an animation event did in the original (the logo calling NextScreen) is an
 // Animator event at the clip's time, so play goes on by itself. Only what the scripts read or a player taps.
-// This file: the shared helpers and the menu scenes, plus "LevelInfo" and "Info" for the two screens no script opens
+// This file: the shared helpers and the menu scenes, plus "LevelInfo" and "Info" (six popups) for the two screens no script opens
 // (opened with `load`); Scenes.Gameplay.cs, Scenes.Shop.cs and Scenes.Demos.cs add the others.
 using System;
 using System.Linq;
@@ -134,7 +134,12 @@ namespace host
 			SceneManager.RegisterScene(BMScenesList.Achievements, BuildAchievements);
 			SceneManager.RegisterScene(BMScenesList.Congratulations, BuildCongratulations);
 			SceneManager.RegisterScene("LevelInfo", BuildLevelInfo);
-			SceneManager.RegisterScene("Info", BuildInfo);
+			SceneManager.RegisterScene("Info", () => BuildInfo(BMInfoScreen.InitOven));
+			SceneManager.RegisterScene("InfoPlate", () => BuildInfo(BMInfoScreen.InitPlate));
+			SceneManager.RegisterScene("InfoBeef", () => BuildInfo(BMInfoScreen.InitBeefBuy));
+			SceneManager.RegisterScene("InfoRoll", () => BuildInfo(BMInfoScreen.InitRollBuy));
+			SceneManager.RegisterScene("InfoCheese", () => BuildInfo(BMInfoScreen.InitCheeseBuy));
+			SceneManager.RegisterScene("InfoDecoration", () => BuildInfo(BMInfoScreen.InitDecoration));
 		}
 
 		static void BuildInit()
@@ -381,10 +386,11 @@ namespace host
 			NewButton(t, "KitchenButton", screen.KitchenUpgrades, "TID_KITCHEN");
 		}
 
-		// BMInfoScreen: no script opens it; a scene of its own (`load Info`) showing the oven info, as BMInfoScreen.InitOven sets it.
-		static void BuildInfo()
+		// BMInfoScreen: no script opens it; a scene of its own for each of its six popups, set by `init`
+		// (`load Info`: the oven, InitOven; InfoPlate, InfoBeef, InfoRoll, InfoCheese, InfoDecoration).
+		static void BuildInfo(Action init)
 		{
-			BMInfoScreen.InitOven();
+			init();
 			var screen = NewScreen<BMInfoScreen>("Info");
 			Transform t = screen.transform;
 			screen.mainObject = screen.gameObject;

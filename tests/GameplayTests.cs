@@ -96,6 +96,7 @@ namespace tests
 			string other = WaitFor("Sausage bowl");
 			Do("tap MilkDispenser; wait 4.2; tap MilkDispenser; drag MilkDispenser " + Q(other) + "; drag MilkDispenser \"Plate 1\"");
 			Assert.Contains("MilkDispenser: Milk (stopped)", Show());
+			Assert.Matches(@"FPS: FPS - \| Curr:\d+ \| Min:\d+", Show());       // the HUD's FPS counter runs
 			Do("drag MilkDispenser " + Q(place));
 			string s = Show();
 			Assert.Matches(place + @": \S+ \d leaving", s);

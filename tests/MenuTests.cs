@@ -95,6 +95,11 @@ namespace tests
 			Assert.Contains("Name: Frying pan", s);
 			Assert.Contains("ShopLabel: Shop", s);
 			Assert.Contains("scenes: Info*\nsounds:", s);
+			// console 200: 1000 coins, for the Wall that the decoration popup's tutorial has bought
+			s = Run("tap ConsoleButton; tap 2; tap 0; tap 0; tap BackButton; load InfoDecoration; show; tap ShopButton; wait 1; tap Upgrade1; tap UpgradeButton; wait 1; show");
+			Assert.Contains("Name: Decorations", s);
+			Assert.Contains("scenes: Decoration*", s);
+			Assert.Contains("DecorationCongratulationText: Great!", s);
 		}
 
 		[Fact]
@@ -103,6 +108,11 @@ namespace tests
 			string s = Run("load Encyklopedia; show");
 			Assert.Contains("EncyklopediaDescription(Clone): Sausage bowl = Bowl + Fried sausage\n", s);
 			Assert.Contains("EncyklopediaDescription(Clone): Bone bowl (locked) = Bowl + Bone (locked)\n", s);
+			Assert.DoesNotContain("Red kibble bowl", s);
+			// the list moved up: the later dishes come into view, the first ones are hidden
+			s = Run("load Encyklopedia; drag Viewport EncyklopediaTitle; show");
+			Assert.Contains("Red kibble bowl (locked)", s);
+			Assert.DoesNotContain("Sausage bowl", s);
 		}
 	}
 }

@@ -221,9 +221,15 @@ namespace UnityEngine.UI
 	public class ScrollRect : UIBehaviour
 	{
 		public enum MovementType { Unrestricted, Elastic, Clamped }
+		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public RectTransform content, viewport;
 		public bool horizontal = true, vertical = true, inertia = true;
 		public MovementType movementType = MovementType.Elastic;
+		public Scrollbar verticalScrollbar;
+		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+		[NonSerialized] bool pressed, dragging, sent;
+		[NonSerialized] Vector2 pressAt, dragFrom, last;
+		[NonSerialized] float barValue;
 
 		RectTransform View { get { return viewport != null ? viewport : transform as RectTransform; } }
 		float Range(int axis)
@@ -242,6 +248,41 @@ namespace UnityEngine.UI
 		{
 			get { float r = Range(1); return content == null || r == 0f ? 0f : 1f - content.anchoredPosition.y / r; }
 			set { if (content == null) return; Vector2 p = content.anchoredPosition; p.y = (1f - value) * Range(1); content.anchoredPosition = p; }
+		}
+		public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } }
+
+		/// <summary>Stand-in for the EventSystem's drag and ScrollRect's LateUpdate: a press inside the view (UI as on an
+		/// overlay canvas: screen point = world point) drags the content with the mouse, within its range unless
+		/// Unrestricted; else a new scrollbar value moves it. Once at the start and whenever the content has moved,
+		/// the scrollbar follows and onValueChanged is sent.</summary>
+		void LateUpdate()
+		{
+			if (content == null) return;
+			bool down = Input.GetMouseButton(0);
+			if (down && !pressed)
+			{
+				Vector3 local = View.InverseTransformPoint(Input.mousePosition);
+				Rect r = View.rect;
+				dragging = local.x >= r.x && local.x <= r.max.x && local.y >= r.y && local.y <= r.max.y;
+				pressAt = Input.mousePosition;
+				dragFrom = content.anchoredPosition;
+			}
+			pressed = down;
+			dragging &= down;
+			if (dragging)
+			{
+				Vector2 d = (Vector2)Input.mousePosition - pressAt;
+				Vector2 p = dragFrom + new Vector2(horizontal ? d.x : 0f, vertical ? d.y : 0f);
+				if (movementType != MovementType.Unrestricted)
+					p = new Vector2(Mathf.Clamp(p.x, -Mathf.Max(Range(0), 0f), 0f), Mathf.Clamp(p.y, 0f, Mathf.Max(Range(1), 0f)));
+				content.anchoredPosition = p;
+			}
+			else if (verticalScrollbar != null && verticalScrollbar.value != barValue) verticalNormalizedPosition = verticalScrollbar.value;
+			if (sent && content.anchoredPosition == last) return;
+			sent = true;
+			last = content.anchoredPosition;
+			if (verticalScrollbar != null) verticalScrollbar.value = barValue = verticalNormalizedPosition;
+			onValueChanged.Invoke(normalizedPosition);
 		}
 	}
 
