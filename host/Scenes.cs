@@ -123,6 +123,7 @@ namespace host
 				string clip = (string)f.GetValue(null);
 				Resources.Register(SoundsManager.SoundsPath + "/" + clip, new AudioClip(clip, clip.StartsWith("music_") ? 60f : 1f));
 			}
+			Resources.Register(SoundsManager.MixerPath, new UnityEngine.Audio.AudioMixer("Sound", "Music"));   // the mixer asset, its groups' volumes exposed
 			SceneManager.RegisterScene(BMScenesList.Init, BuildInit);
 			SceneManager.RegisterScene(BMScenesList.MainMenu, BuildMainMenu);
 			SceneManager.RegisterScene(BMScenesList.MenuBar, BuildMenuBar);

@@ -17,9 +17,8 @@ namespace GalleNo.FoodTruck
 
 		public static void Instantiate(float money, Vector3 position)
 		{
-			GameObject newObject = Resources.Load<GameObject>("MoneyChangeEffect");
+			GameObject newObject = Instantiate(Resources.Load<GameObject>("MoneyChangeEffect"), position, Quaternion.identity);
 			newObject.GetComponent<MoneyChangeEffect>().SetMoneyValue(money);
-			Instantiate(newObject, position, Quaternion.identity);
 		}
 	}
 }

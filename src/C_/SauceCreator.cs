@@ -21,7 +21,7 @@ namespace GalleNo.FoodTruck
 			else if(!recovery && !available)
 			{
 				recovery = true;
-				StartCoroutine(RecoveryUpdate());
+				StartCoroutine("RecoveryUpdate");
 			}
 		}
 		
@@ -69,7 +69,7 @@ namespace GalleNo.FoodTruck
 
 		private void StopRecovery()
 		{
-			StopCoroutine(RecoveryUpdate());
+			StopCoroutine("RecoveryUpdate");
 			onRecoverEvent.Invoke();
 			recovery = false;
 			if(indicator != null) indicator.SetActive(false);

@@ -56,7 +56,7 @@ namespace GalleNo.FoodTruck
 					MoneyChangeEffect.Instantiate(newMoney, transform.position + Vector3.up * 1f);
 				}
 
-				Achievements.GetAchievement(AchievementType.Achi_6).AddValue(1f);
+				Achievements.GetAchievement(AchievementType.Achi_6)?.AddValue(1f);
 
 				OnExit();
 			}

@@ -68,7 +68,7 @@ public class BMInfoScreen : UIScreen
         else if(initID == 1)
         {
             BMTutorialEquipment.tutorialEquipment_BurgerPlateBuy = true;
-            BMEquipmentScroll.ActiveItem(3);
+            BMEquipmentScroll.ActiveItem(BMEquipmentParam.Bowls);
             SceneManager.LoadScene(BMScenesList.FoodUpgrade);
         }
         else if (initID == 2)

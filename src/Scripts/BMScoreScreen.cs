@@ -143,13 +143,13 @@ namespace GalleNo.FoodTruck {
         }
         
         if (currentLevel == 0) {
-          Achievements.GetAchievement(AchievementType.Achi_1).AddValue(1);
+          Achievements.GetAchievement(AchievementType.Achi_1)?.AddValue(1);
         }
         int levelCount = BMUserCareer.GetCompletedLevels();
-        Achievements.GetAchievement(AchievementType.Achi_2_1).SetValue(levelCount);
-        Achievements.GetAchievement(AchievementType.Achi_2_2).SetValue(levelCount);
-        Achievements.GetAchievement(AchievementType.Achi_2_3).SetValue(levelCount);
-        Achievements.GetAchievement(AchievementType.Achi_3).SetValue(levelCount);
+        Achievements.GetAchievement(AchievementType.Achi_2_1)?.SetValue(levelCount);
+        Achievements.GetAchievement(AchievementType.Achi_2_2)?.SetValue(levelCount);
+        Achievements.GetAchievement(AchievementType.Achi_2_3)?.SetValue(levelCount);
+        Achievements.GetAchievement(AchievementType.Achi_3)?.SetValue(levelCount);
         int perfectLevelCount = 0;
         int flawlessLevelCount = 0;
         foreach (BMLevelInfo info in BMUserCareer.levelInfo) {
@@ -158,19 +158,19 @@ namespace GalleNo.FoodTruck {
           if (info.userStars > 0 && info.lostCustomers == 0)
             flawlessLevelCount ++;
         }
-        Achievements.GetAchievement(AchievementType.Achi_10).SetValue(perfectLevelCount);
-        Achievements.GetAchievement(AchievementType.Achi_17_1).SetValue(flawlessLevelCount);
+        Achievements.GetAchievement(AchievementType.Achi_10)?.SetValue(perfectLevelCount);
+        Achievements.GetAchievement(AchievementType.Achi_17_1)?.SetValue(flawlessLevelCount);
         if (!BMGameplayManager.isAngry)
-          Achievements.GetAchievement(AchievementType.Achi_13).SetValue(1);
-        Achievements.GetAchievement(AchievementType.Achi_16_1).SetValue(0);
-        Achievements.GetAchievement(AchievementType.Achi_16_2).SetValue(0);
-        Achievements.GetAchievement(AchievementType.Achi_16_3).SetValue(0);
+          Achievements.GetAchievement(AchievementType.Achi_13)?.SetValue(1);
+        Achievements.GetAchievement(AchievementType.Achi_16_1)?.SetValue(0);
+        Achievements.GetAchievement(AchievementType.Achi_16_2)?.SetValue(0);
+        Achievements.GetAchievement(AchievementType.Achi_16_3)?.SetValue(0);
       } else {
         titleText.text = BMLanguagePack.GetTranslatedString("TID_LEVELFAIL");
-        Achievements.GetAchievement(AchievementType.Achi_9).AddValue(1);
-        Achievements.GetAchievement(AchievementType.Achi_16_1).AddValue(1);
-        Achievements.GetAchievement(AchievementType.Achi_16_2).AddValue(1);
-        Achievements.GetAchievement(AchievementType.Achi_16_3).AddValue(1);
+        Achievements.GetAchievement(AchievementType.Achi_9)?.AddValue(1);
+        Achievements.GetAchievement(AchievementType.Achi_16_1)?.AddValue(1);
+        Achievements.GetAchievement(AchievementType.Achi_16_2)?.AddValue(1);
+        Achievements.GetAchievement(AchievementType.Achi_16_3)?.AddValue(1);
       }
       
       onEnable ();

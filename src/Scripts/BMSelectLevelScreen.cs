@@ -50,7 +50,7 @@ namespace GalleNo.FoodTruck {
       BMMenuBar.SetDelegateFunction(onBack);
       
       arrowLeft.SetActive (currentCard > 0);
-      arrowRight.SetActive (currentCard < (BMUserCareer.levelInfo.Length / levelsAmount - 1));
+      arrowRight.SetActive (currentCard < ((BMUserCareer.levelInfo.Length - 1) / levelsAmount));
     }
     
     bool swipe;
@@ -105,7 +105,7 @@ namespace GalleNo.FoodTruck {
     void Swipe (int dir) {
       swipe = false;
       int id = currentCard + (dir<0 ? -1 : 1);
-      id = Mathf.Clamp (id, 0, (BMUserCareer.levelInfo.Length / levelsAmount - 1));
+      id = Mathf.Clamp (id, 0, ((BMUserCareer.levelInfo.Length - 1) / levelsAmount));
       if (id != currentCard) {
         SoundsManager.PlaySound (SoundsName.menu1);
         LevelSelectCard newCard = GetCard ();
@@ -123,7 +123,7 @@ namespace GalleNo.FoodTruck {
         SortCards ();
       }
       arrowLeft.SetActive (currentCard > 0);
-      arrowRight.SetActive (currentCard < (BMUserCareer.levelInfo.Length / levelsAmount - 1));
+      arrowRight.SetActive (currentCard < ((BMUserCareer.levelInfo.Length - 1) / levelsAmount));
     }
     
     void SortCards () {

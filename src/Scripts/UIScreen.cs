@@ -32,6 +32,7 @@ namespace GalleNo.FoodTruck {
     // a screen enabled again (a dialog or sub-screen handing back) is current again, with its own setup
     public virtual void EnableScreen () {
       onEnable ();
+      currentScreen = this;
     }
 
     public virtual void DisableScreen () {

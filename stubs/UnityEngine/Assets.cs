@@ -126,6 +126,8 @@ namespace UnityEngine
 		}
 	}
 
+	public enum RuntimePlatform { Android = 11 }
+
 	public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Portuguese = 28, Spanish = 34, Turkish = 37, Unknown = 42 }
 
 	public static class Application
@@ -133,6 +135,8 @@ namespace UnityEngine
 		/// <summary>Folder of PlayerPrefs and save files; env FOODTRUCK_DATA, else ./save. Settable (host, tests).</summary>
 		public static string persistentDataPath = Environment.GetEnvironmentVariable("FOODTRUCK_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
 		public static bool isPlaying { get { return true; } }
+		/// <summary>The host plays the game's Android player.</summary>
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		/// <summary>Stand-in only: true once Quit was called; the host ends then.</summary>
 		public static bool quitRequested { get; private set; }
 		public static void Quit() { quitRequested = true; }

@@ -278,18 +278,24 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-	/// <summary>Exposed parameters by name; a group's volume is the parameter named after it ("Sound" → "SoundVolume"), in decibels.</summary>
+	/// <summary>A mixer asset: its groups, each with its volume exposed as the parameter named after it ("Sound" → "SoundVolume"), in decibels.</summary>
 	public class AudioMixer : Object
 	{
 		internal readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-		public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
+		readonly List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
+		/// <summary>Stand-in only: the asset as made in the editor, with these groups.</summary>
+		public AudioMixer(params string[] groupNames)
+		{
+			foreach (string g in groupNames) { groups.Add(new AudioMixerGroup(g, this)); parameters[g + "Volume"] = 0f; }
+		}
+		public bool SetFloat(string name, float value) { if (!parameters.ContainsKey(name)) return false; parameters[name] = value; return true; }
+		public AudioMixerGroup[] FindMatchingGroups(string subPath) { return groups.FindAll(g => g.name.Contains(subPath)).ToArray(); }
 	}
 
 	public class AudioMixerGroup : Object
 	{
 		public AudioMixer audioMixer { get; private set; }
-		/// <summary>Stand-in only: a group of `mixer` named `name`.</summary>
-		public AudioMixerGroup(string name, AudioMixer mixer) { this.name = name; audioMixer = mixer; }
+		internal AudioMixerGroup(string name, AudioMixer mixer) { this.name = name; audioMixer = mixer; }
 		/// <summary>Stand-in only: the group's volume as a factor (0 dB → 1, -80 dB → 0).</summary>
 		internal float Gain
 		{

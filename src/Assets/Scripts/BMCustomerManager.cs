@@ -232,7 +232,8 @@ namespace GalleNo.FoodTruck {
 
           for (int i = 0; i < emptyPlace.Length; i++)   // zlicza pusta trasy
             if (emptyPlace[i] && customersList[i] == null)
-              maxEmpty++;
+              if (i == 0 || customersList[i - 1] == null || !customersList[i - 1].bigCustomer) // as TryCreateCustomer counts
+                maxEmpty++;
 
 
           if(CanCreateBigCustomer())
@@ -571,12 +572,13 @@ namespace GalleNo.FoodTruck {
     {
       int id = 0;
       bool freeSpot = false;
+      int tries = 0;          // when no loaded customer differs from every one in scene, one may repeat
 
       while (!freeSpot)
       {
         id = Random.Range(0, customers.Length);
 
-        if (differentCustomers)
+        if (differentCustomers && tries++ < customers.Length * 10)
         {
           Sprite bodySP = customers[id].bodySprite.sprite;
           Sprite headSP = customers[id].headSprite.sprite;

@@ -39,7 +39,7 @@ public class BMEquipmentScroll : MonoBehaviour
 
             RectTransform content = scrollRect.gameObject.GetComponent<RectTransform>();
             float normalHeight = items.Length * 110f - content.rect.height;
-            float startPos = 1f - 110f * startActiveItem / normalHeight;
+            float startPos = normalHeight > 0f ? 1f - 110f * startActiveItem / normalHeight : 1f;
 
             startPos = (startPos < 0f)? 0f: startPos;
 

@@ -7,8 +7,8 @@ using UnityEngine.Audio;
 /// Init creates the object "Sounds" that survives scene loads: its AudioSourceGenerator (path "Sounds")
 /// adds one AudioSource for each clip that Resources holds under "Sounds/", found here by clip name.
 /// Music (names starting with "music_") plays one at a time, with fades. SoundVolume and MusicVolume
-/// are in decibels (0 on, -80 off), the volumes of the mixer groups Sound and Music that every sound
-/// plays through (a copy too: CopyAudioSource), and saved in PlayerPrefs.
+/// are in decibels (0 on, -80 off), the exposed volumes of the groups Sound and Music of the mixer asset
+/// (Resources "Mixer") that every sound plays through (a copy too: CopyAudioSource), and saved in PlayerPrefs.
 /// </summary>
 public static class SoundsManager
 {
@@ -17,6 +17,7 @@ public static class SoundsManager
 	const string SoundVolumeKey = "SoundVolume";
 	const string MusicVolumeKey = "MusicVolume";
 	const string MusicPrefix = "music_";
+	public const string MixerPath = "Mixer";
 	const float MinVolume = -80f;
 
 	/// <summary>Sounds that repeat until they are stopped (music always does).</summary>
@@ -78,9 +79,9 @@ public static class SoundsManager
 		Object.DontDestroyOnLoad(soundsObject);
 		AudioSourceGenerator generator = soundsObject.AddComponent<AudioSourceGenerator>();
 		generator.path = SoundsPath;
-		mixer = new AudioMixer();
-		generator.group = new AudioMixerGroup("Sound", mixer);
-		AudioMixerGroup musicGroup = new AudioMixerGroup("Music", mixer);
+		mixer = Resources.Load<AudioMixer>(MixerPath);
+		generator.group = mixer.FindMatchingGroups("Sound")[0];
+		AudioMixerGroup musicGroup = mixer.FindMatchingGroups("Music")[0];
 		generator.Create();
 		fader = soundsObject.AddComponent<Fader>();
 

@@ -53,7 +53,7 @@ namespace GalleNo.FoodTruck {
         alwaysBigGuyInScene = true;
       }
       else if (code == 151) {
-        alwaysBigGuyInScene = true;
+        alwaysBigGuyInScene = false;
       }
       else if (code == 200) {
         UserCareer.Instance.AddMoney(1000);

@@ -62,11 +62,11 @@ namespace GalleNo.FoodTruck {
             float target = BMUserCareer.GetInteriorProgress();
 
             if (target != 0f) {
-                Achievements.GetAchievement(AchievementType.Achi_8).AddValue(1);
+                Achievements.GetAchievement(AchievementType.Achi_8)?.AddValue(1);
             }
 
             if (target >= 1f) {
-                Achievements.GetAchievement(AchievementType.Achi_12).AddValue(1);
+                Achievements.GetAchievement(AchievementType.Achi_12)?.AddValue(1);
             }
 
             WaitForEndOfFrame w = new WaitForEndOfFrame();

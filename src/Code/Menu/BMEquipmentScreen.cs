@@ -100,7 +100,7 @@ namespace GalleNo.FoodTruck {
             float target = BMUserCareer.GetEquipmentProgress();
 
             if (target >= 1f) {
-                Achievements.GetAchievement(AchievementType.Achi_11).AddValue(1);
+                Achievements.GetAchievement(AchievementType.Achi_11)?.AddValue(1);
             }
 
             WaitForEndOfFrame w = new WaitForEndOfFrame();

@@ -152,7 +152,7 @@ namespace GalleNo.FoodTruck
 			availableFryer = true;
 			availableCorndog = true;
 			availableSauce = true;
-			availableSalad = false;
+			availableSalad = true;
 			availableDessert = true;
 			availableWarmer = true;
 			availableDirt = true;

@@ -258,7 +258,7 @@ namespace GalleNo.FoodTruck
                     if (enable.Equals("yes") || enable.Equals("Yes") || enable.Equals("true") || enable.Equals("True"))
                     {
                         string perLevelString = QuamelixUtility.GetAttributeValueString(node, "perLevel");
-                        bool perLevel = (perLevelString.Equals("yes") || perLevelString.Equals("Yes") || perLevelString.Equals("true")) ? true : false;
+                        bool perLevel = (perLevelString.Equals("yes") || perLevelString.Equals("Yes") || perLevelString.Equals("true") || perLevelString.Equals("True")) ? true : false;
                         float targetValue = QuamelixUtility.GetAttributeValue(node, "target");
 
                         string nameId = QuamelixUtility.GetAttributeValueString(node, "nameId");
@@ -300,12 +300,12 @@ namespace GalleNo.FoodTruck
             }
             else
             {
-                achiGetMoneyLeft = 4;
+                achiGetMoneyLeft = (id == 3) ? 3 : 4;  // this tap may begin a new sequence
             }
 
             if (achiGetMoneyLeft == 0)
             {
-                GetAchievement(AchievementType.Achi_14).SetValue(1f);
+                GetAchievement(AchievementType.Achi_14)?.SetValue(1f);
             }
 
             if (id == achiGetMoneyRight + 1)
@@ -314,12 +314,12 @@ namespace GalleNo.FoodTruck
             }
             else
             {
-                achiGetMoneyRight = -1;
+                achiGetMoneyRight = (id == 0) ? 0 : -1;
             }
 
             if (achiGetMoneyRight == 3)
             {
-                GetAchievement(AchievementType.Achi_15).SetValue(1f);
+                GetAchievement(AchievementType.Achi_15)?.SetValue(1f);
             }
         }
     }

@@ -40,6 +40,7 @@ namespace GalleNo.FoodTruck
             {
                 string systemLanguage = Application.systemLanguage.ToString();
                 string defaultLocale = string.Empty;
+                if (Application.platform == RuntimePlatform.Android)
                 using (var androidJavaClass = new AndroidJavaClass("java.util.Locale"))
                 {
                     using (AndroidJavaObject androidJavaObject = androidJavaClass.CallStatic<AndroidJavaObject>("getDefault"))

@@ -187,7 +187,7 @@ namespace GalleNo.FoodTruck
                     BMGameplayManager.lostCustomers++;
                     GoAway();
                 }
-                if (BMGameplayManager.GetTimeProgress() >= 1f)
+                else if (BMGameplayManager.GetTimeProgress() >= 1f)
                 {
                     StatisticsManager.GetStatistics(StatisticsType.LostCustomers).AddValue(1f);
                     BMGameplayManager.lostCustomers++;

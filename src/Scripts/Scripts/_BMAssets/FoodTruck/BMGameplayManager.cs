@@ -151,9 +151,9 @@ namespace GalleNo.FoodTruck
           BMUserCareer.AddDirt(0.003f);
           CleaningCloth.UpdateDirt();
           float achiValue = BMUserCareer.totalGameplayTime / 60f;
-          Achievements.GetAchievement(AchievementType.Achi_5_1).SetValue(achiValue);
-          Achievements.GetAchievement(AchievementType.Achi_5_2).SetValue(achiValue);
-          Achievements.GetAchievement(AchievementType.Achi_5_3).SetValue(achiValue);
+          Achievements.GetAchievement(AchievementType.Achi_5_1)?.SetValue(achiValue);
+          Achievements.GetAchievement(AchievementType.Achi_5_2)?.SetValue(achiValue);
+          Achievements.GetAchievement(AchievementType.Achi_5_3)?.SetValue(achiValue);
           if (Tutorial.availableLevelTime && (double) BMGameplayManager.levelTime + 25.0 >= (double) BMGameplayManager.maxTime)
           {
             Tutorial.StartTutorial(Tutorial.Type.LevelTime);

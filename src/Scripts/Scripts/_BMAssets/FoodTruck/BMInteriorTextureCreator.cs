@@ -56,6 +56,7 @@ namespace GalleNo.FoodTruck
             tex2.SetPixel(x, y, this.GetBlurPixel(x, y, width, height));
         }
         tex2.Apply();
+        Object.Destroy((Object) tex1);
         tex1 = tex2;
       }
       this.interiorRenderer.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -67,6 +68,7 @@ namespace GalleNo.FoodTruck
       this.interiorRenderer.transform.localScale = new Vector3(x1 / component.sprite.bounds.size.x, num2 / component.sprite.bounds.size.y, 1f);
       RenderTexture.active = (RenderTexture) null;
       this.camera.targetTexture = (RenderTexture) null;
+      Object.Destroy((Object) renderTexture);
       this.kitchen.SetActive(true);
       Object.Destroy((Object) this.interior);
     }
