@@ -8,8 +8,8 @@ namespace GalleNo.FoodTruck
 	{
 		private string EnsureEnterAtEndOfString(string value)
 		{
-			int num = value.LastIndexOf('\n');
-			if (num == value.Length - 1)
+			int lastEnter = value.LastIndexOf('\n');
+			if (lastEnter == value.Length - 1)
 			{
 				return value;
 			}
@@ -33,15 +33,15 @@ namespace GalleNo.FoodTruck
 			this.juicePour.text = BMLanguagePack.GetTranslatedString("TID_TUTORIAL_13");
 			this.juiceWait.text = BMLanguagePack.GetTranslatedString("TID_TUTORIAL_14");
 			this.giveCandy.text = BMLanguagePack.GetTranslatedString("TID_TUTORIAL_16");
-			string translatedString = BMLanguagePack.GetTranslatedString("TID_CONTINUE");
+			string continueText = BMLanguagePack.GetTranslatedString("TID_CONTINUE");
 			for (int i = 0; i < this.continueTexts.Length; i++)
 			{
-				this.continueTexts[i].text = translatedString;
+				this.continueTexts[i].text = continueText;
 			}
-			string translatedString2 = BMLanguagePack.GetTranslatedString("TID_SKIP");
+			string skipText = BMLanguagePack.GetTranslatedString("TID_SKIP");
 			for (int j = 0; j < this.skipTexts.Length; j++)
 			{
-				this.skipTexts[j].text = translatedString2;
+				this.skipTexts[j].text = skipText;
 			}
 		}
 

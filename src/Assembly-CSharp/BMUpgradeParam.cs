@@ -4,13 +4,13 @@ namespace GalleNo.FoodTruck
 {
 	public class BMUpgradeParam
 	{
-		public BMUpgradeParam(int num)
+		public BMUpgradeParam(int count)
 		{
-			if (num < 1)
+			if (count < 1)
 			{
-				num = 1;
+				count = 1;
 			}
-			this.count = num;
+			this.count = count;
 			this.isAvailable = new bool[this.count];
 			this.upgradePrice = new float[this.count];
 		}

@@ -52,17 +52,17 @@ namespace GalleNo.FoodTruck
 
     private void FindAllSpriteRenderer(Transform parent)
     {
-      SpriteRenderer component = parent.GetComponent<SpriteRenderer>();
-      if ((Object) component != (Object) null)
-        this.spriteRendererList.Add(component);
+      SpriteRenderer spriteRenderer = parent.GetComponent<SpriteRenderer>();
+      if (spriteRenderer != null)
+        this.spriteRendererList.Add(spriteRenderer);
       for (int index = 0; index < parent.childCount; ++index)
         this.FindAllSpriteRenderer(parent.GetChild(index));
     }
 
     private void FindAllIngredients(Transform parent)
     {
-      foreach (BMIngredient component in parent.GetComponents<BMIngredient>())
-        this.ingredientsList.Add(component);
+      foreach (BMIngredient ingredient in parent.GetComponents<BMIngredient>())
+        this.ingredientsList.Add(ingredient);
       for (int index = 0; index < parent.childCount; ++index)
         this.FindAllIngredients(parent.GetChild(index));
     }
@@ -83,18 +83,18 @@ namespace GalleNo.FoodTruck
 
     public float GetPrice()
     {
-      float num = 0.0f;
+      float price = 0.0f;
       for (int index = 0; index < this.ingredientsList.Count; ++index)
-        num += BMIngredient.GetPrice(this.ingredientsList[index].type);
-      return num;
+        price += BMIngredient.GetPrice(this.ingredientsList[index].type);
+      return price;
     }
 
     public float GetPrice(int level)
     {
-      float num = 0.0f;
+      float price = 0.0f;
       for (int index = 0; index < this.ingredientsList.Count; ++index)
-        num += BMIngredient.GetPrice(this.ingredientsList[index].type, level);
-      return num;
+        price += BMIngredient.GetPrice(this.ingredientsList[index].type, level);
+      return price;
     }
 
     public float GetScale()
@@ -124,9 +124,9 @@ namespace GalleNo.FoodTruck
 
     public bool ExistsIngredients(BMIngredient.Type type)
     {
-      foreach (BMIngredient ingredients in this.ingredientsList)
+      foreach (BMIngredient ingredient in this.ingredientsList)
       {
-        if (ingredients.type == type)
+        if (ingredient.type == type)
           return true;
       }
       return false;
@@ -149,28 +149,28 @@ namespace GalleNo.FoodTruck
 
     public bool CompareSimilarIngredients(BMFoodContainer container, bool checkState)
     {
-      int count1 = this.ingredientsList.Count;
-      int count2 = container.ingredientsList.Count;
-      bool[] flagArray = new bool[count2];
-      for (int index1 = 0; index1 < count1; ++index1)
+      int count = this.ingredientsList.Count;
+      int otherCount = container.ingredientsList.Count;
+      bool[] matched = new bool[otherCount];
+      for (int index = 0; index < count; ++index)
       {
-        bool flag1 = false;
-        for (int index2 = 0; index2 < count2; ++index2)
+        bool found = false;
+        for (int otherIndex = 0; otherIndex < otherCount; ++otherIndex)
         {
-          if (!flagArray[index2] && this.ingredientsList[index1].type == container.ingredientsList[index2].type)
+          if (!matched[otherIndex] && this.ingredientsList[index].type == container.ingredientsList[otherIndex].type)
           {
-            bool flag2 = true;
+            bool sameState = true;
             if (checkState)
-              flag2 = this.ingredientsList[index1].state == container.ingredientsList[index2].state;
-            if (flag2)
+              sameState = this.ingredientsList[index].state == container.ingredientsList[otherIndex].state;
+            if (sameState)
             {
-              flagArray[index2] = true;
-              flag1 = true;
+              matched[otherIndex] = true;
+              found = true;
               break;
             }
           }
         }
-        if (!flag1)
+        if (!found)
           return false;
       }
       return true;
@@ -178,9 +178,9 @@ namespace GalleNo.FoodTruck
 
     public static BMFoodContainer GetTempContainer(List<BMIngredient> ingredients)
     {
-      BMFoodContainer tempContainter = BMMenuCard.GetTempContainter();
-      tempContainter.ingredientsList = ingredients;
-      return tempContainter;
+      BMFoodContainer tempContainer = BMMenuCard.GetTempContainer();
+      tempContainer.ingredientsList = ingredients;
+      return tempContainer;
     }
   }
 }

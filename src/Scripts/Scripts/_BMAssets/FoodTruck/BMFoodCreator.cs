@@ -20,13 +20,13 @@ namespace GalleNo.FoodTruck
 
     public void CreateIngredients()
     {
-      foreach (Component ingredient in this.ingredients)
+      foreach (BMIngredient ingredient in this.ingredients)
       {
-        if (!((Object) ingredient == (Object) null))
+        if (!(ingredient == null))
         {
-          GameObject gameObject = Object.Instantiate<GameObject>(ingredient.gameObject);
-          gameObject.transform.SetParent(this.transform);
-          gameObject.transform.localPosition = Vector3.zero;
+          GameObject ingredientObject = Object.Instantiate<GameObject>(ingredient.gameObject);
+          ingredientObject.transform.SetParent(this.transform);
+          ingredientObject.transform.localPosition = Vector3.zero;
         }
       }
     }
@@ -34,13 +34,13 @@ namespace GalleNo.FoodTruck
     public void SetupIngredients()
     {
       for (int index = 0; index < this.transform.childCount && index < this.rendPos.Count; ++index)
-        this.transform.GetChild(index).GetChild(0).localPosition = (Vector3) this.rendPos[index];
+        this.transform.GetChild(index).GetChild(0).localPosition = this.rendPos[index];
       for (int index = 0; index < this.transform.childCount && index < this.rendScale.Count; ++index)
-        this.transform.GetChild(index).GetChild(0).localScale = (Vector3) this.rendScale[index];
+        this.transform.GetChild(index).GetChild(0).localScale = this.rendScale[index];
       for (int index = 0; index < this.transform.childCount && index < this.rendRotZ.Count; ++index)
         this.transform.GetChild(index).GetChild(0).localRotation = Quaternion.Euler(this.transform.GetChild(index).GetChild(0).localRotation.eulerAngles.x, this.transform.GetChild(index).GetChild(0).localRotation.eulerAngles.y, this.rendRotZ[index]);
       for (int index = 0; index < this.transform.childCount && index < this.orders.Count; ++index)
-        ((Renderer) this.transform.GetChild(index).GetChild(0).GetComponent<SpriteRenderer>()).sortingOrder = this.orders[index];
+        this.transform.GetChild(index).GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = this.orders[index];
     }
 
     public override void Init()
@@ -48,7 +48,7 @@ namespace GalleNo.FoodTruck
       this.ingredientsList.Clear();
       foreach (BMIngredient ingredient in this.ingredients)
       {
-        if (!((Object) ingredient == (Object) null))
+        if (!(ingredient == null))
           this.ingredientsList.Add(ingredient);
       }
     }

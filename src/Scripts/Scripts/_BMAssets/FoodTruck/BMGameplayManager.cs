@@ -6,7 +6,7 @@ namespace GalleNo.FoodTruck
 {
   public class BMGameplayManager : MonoBehaviour
   {
-    private static BMGameplayManager instance = (BMGameplayManager) null;
+    private static BMGameplayManager instance = null;
     public static bool pause = false;
     public static bool endLevel = false;
     private static float money = 0.0f;
@@ -36,7 +36,7 @@ namespace GalleNo.FoodTruck
       BMGameplayManager.customersComplete = 0;
       BMGameplayManager.levelTime = 0.0f;
       BMGameplayManager.isAngry = false;
-      if ((Object) this.fireworks != (Object) null)
+      if (this.fireworks != null)
         this.fireworks.SetActive(false);
       BMGameplayManager.endLevel = false;
     }
@@ -44,12 +44,12 @@ namespace GalleNo.FoodTruck
     private void Start()
     {
       SoundsManager.StopMusic();
-      BMGameplayManager.PlayGamepalayMusic();
+      BMGameplayManager.PlayGameplayMusic();
       BMGameplayManager.PlayGameplayBackground();
       Achievements.Init();
       this.levelInfo = BMUserCareer.levelInfo[BMUserCareer.GetCurrentLevelID()];
       BMGameplayManager.maxTime = this.levelInfo.time;
-      if ((Object) this.fireworks != (Object) null)
+      if (this.fireworks != null)
       {
         int childCount = this.fireworks.transform.childCount;
         this.fireworksList = new GameObject[childCount];
@@ -63,7 +63,7 @@ namespace GalleNo.FoodTruck
       this.StartCoroutine(this.WaitUpdate());
     }
 
-    public static void PlayGamepalayMusic()
+    public static void PlayGameplayMusic()
     {
       switch (Mathf.Min(BMUserCareer.GetCurrentLevelID() / 15, 3))
       {
@@ -117,15 +117,15 @@ namespace GalleNo.FoodTruck
         BMUserCareer.totalGameplayTime += Time.deltaTime;
       if (BMGameplayManager.customersComplete < BMGameplayManager.customers)
         BMGameplayManager.levelTime += Time.deltaTime;
-      if (!BMGameplayManager.endLevel && (BMGameplayManager.customersComplete >= BMGameplayManager.customers || (double) BMGameplayManager.levelTime >= (double) BMGameplayManager.maxTime))
+      if (!BMGameplayManager.endLevel && (BMGameplayManager.customersComplete >= BMGameplayManager.customers || BMGameplayManager.levelTime >= BMGameplayManager.maxTime))
       {
         BMGameplayManager.endLevel = true;
         this.Invoke("EndAction", 1.5f);
       }
-      if ((Object) this.fireworks != (Object) null && this.fireworks.activeSelf)
+      if (this.fireworks != null && this.fireworks.activeSelf)
       {
         this.fireworksDelay -= Time.deltaTime;
-        if ((double) this.fireworksDelay <= 0.0)
+        if (this.fireworksDelay <= 0.0)
         {
           this.fireworksDelay = Random.Range(0.2f, 0.5f);
           for (int index = 0; index < this.fireworksList.Length; ++index)
@@ -154,19 +154,19 @@ namespace GalleNo.FoodTruck
           Achievements.GetAchievement(AchievementType.Achi_5_1)?.SetValue(achiValue);
           Achievements.GetAchievement(AchievementType.Achi_5_2)?.SetValue(achiValue);
           Achievements.GetAchievement(AchievementType.Achi_5_3)?.SetValue(achiValue);
-          if (Tutorial.availableLevelTime && (double) BMGameplayManager.levelTime + 25.0 >= (double) BMGameplayManager.maxTime)
+          if (Tutorial.availableLevelTime && BMGameplayManager.levelTime + 25.0 >= BMGameplayManager.maxTime)
           {
             Tutorial.StartTutorial(Tutorial.Type.LevelTime);
             Tutorial.availableLevelTime = false;
           }
         }
-        yield return (object) second;
+        yield return second;
       }
     }
 
     private void FireworksAction()
     {
-      if ((Object) this.fireworks == (Object) null || this.fireworks.activeSelf)
+      if (this.fireworks == null || this.fireworks.activeSelf)
         return;
       SoundsManager.PlaySound(SoundsName.gameplay_fireworks);
       this.fireworks.SetActive(true);
@@ -194,7 +194,7 @@ namespace GalleNo.FoodTruck
     {
       BMGameplayManager.timeBonus = this.ClearSpeedMoney();
       BMGameplayManager.StopGameplayBackground();
-      if ((Object) UIScreen.currentScreen != (Object) null)
+      if (UIScreen.currentScreen != null)
         UIScreen.currentScreen.DisableScreen();
       SceneManager.LoadScene(BMScenesList.Score, LoadSceneMode.Additive);
     }
@@ -246,8 +246,8 @@ namespace GalleNo.FoodTruck
 
     public static int GetRemainderCustomers()
     {
-      int num = BMGameplayManager.customers - BMGameplayManager.customersComplete;
-      return num > 0 ? num : 0;
+      int remainder = BMGameplayManager.customers - BMGameplayManager.customersComplete;
+      return remainder > 0 ? remainder : 0;
     }
 
     public static int GetCustomers()

@@ -32,9 +32,9 @@ namespace GalleNo.FoodTruck
       return BMUserCareer.equipment[BMIngredient.equipmentType[(int) type]].GetPrice();
     }
 
-    public static float GetPrice(BMIngredient.Type type, int id)
+    public static float GetPrice(BMIngredient.Type type, int level)
     {
-      return BMUserCareer.equipment[BMIngredient.equipmentType[(int) type]].GetPrice(id);
+      return BMUserCareer.equipment[BMIngredient.equipmentType[(int) type]].GetPrice(level);
     }
 
     public static bool IsAvailable(BMIngredient.Type type)
@@ -44,7 +44,7 @@ namespace GalleNo.FoodTruck
 
     public static bool IsAvailable(int type)
     {
-      if (type < 0 || type >= 12)
+      if (type < 0 || type >= (int) BMIngredient.Type.Length)
         return false;
       BMEquipmentParam bmEquipmentParam = BMUserCareer.equipment[BMIngredient.equipmentType[type]];
       return bmEquipmentParam.GetCurrentLevel() >= 0 && bmEquipmentParam.GetUnlockLevel() <= BMUserCareer.currentLevel;

@@ -21,19 +21,19 @@ namespace GalleNo.FoodTruck
 
     private void Awake()
     {
-      if ((Object) this.spriteRenderer == (Object) null)
+      if (this.spriteRenderer == null)
         return;
-      int upgrade1 = Mathf.Clamp(BMIngredient.GetUpgrade(this.types[0]), 0, 4);
-      int num = 0;
+      int firstUpgrade = Mathf.Clamp(BMIngredient.GetUpgrade(this.types[0]), 0, 4);
+      int secondUpgrade = 0;
       if (this.size > 1)
-        num = Mathf.Clamp(BMIngredient.GetUpgrade(this.types[1]), 0, 4);
-      this.spriteRenderer.sprite = this.sprites[upgrade1 + num * 5];
+        secondUpgrade = Mathf.Clamp(BMIngredient.GetUpgrade(this.types[1]), 0, 4);
+      this.spriteRenderer.sprite = this.sprites[firstUpgrade + secondUpgrade * 5];
     }
 
     public void SetUpgrade(int lvl)
     {
-      int index = Mathf.Clamp(lvl, 0, 4);
-      this.spriteRenderer.sprite = this.sprites[index + 0 * 5];
+      int upgrade = Mathf.Clamp(lvl, 0, 4);
+      this.spriteRenderer.sprite = this.sprites[upgrade + 0 * 5];
     }
   }
 }

@@ -4,9 +4,9 @@ namespace GalleNo.FoodTruck
 {
   public class BMInteriorTextureCreator : MonoBehaviour
   {
-    public GameObject kitchen = (GameObject) null;
-    public GameObject interior = (GameObject) null;
-    public GameObject interiorRenderer = (GameObject) null;
+    public GameObject kitchen = null;
+    public GameObject interior = null;
+    public GameObject interiorRenderer = null;
     private AnimationCurve blurCurve = AnimationCurve.EaseInOut(0.0f, 1f, 1f, 0.0f);
     public int blurRadius = 5;
     private new Camera camera;
@@ -27,102 +27,102 @@ namespace GalleNo.FoodTruck
       this.camera.targetTexture = renderTexture;
       this.camera.Render();
       RenderTexture.active = renderTexture;
-      Texture2D tex1 = new Texture2D(renderTexture.width, renderTexture.height);
-      tex1.ReadPixels(new Rect(0.0f, 0.0f, (float) ((Texture) renderTexture).width, (float) ((Texture) renderTexture).height), 0, 0);
-      tex1.Apply();
+      Texture2D texture = new Texture2D(renderTexture.width, renderTexture.height);
+      texture.ReadPixels(new Rect(0.0f, 0.0f, renderTexture.width, renderTexture.height), 0, 0);
+      texture.Apply();
       if (this.blurRadius > 1)
       {
         this.InitBlur();
-        int width = tex1.width;
-        int height = tex1.height;
+        int width = texture.width;
+        int height = texture.height;
         this.textureR = new float[width, height];
         this.textureG = new float[width, height];
         this.textureB = new float[width, height];
-        int num1 = (int) ((double) height * 0.5);
+        int halfHeight = (int) (height * 0.5);
         for (int x = 0; x < width; ++x)
         {
-          for (int y = num1; y < height; ++y)
+          for (int y = halfHeight; y < height; ++y)
           {
-            Color pixel = tex1.GetPixel(x, y);
+            Color pixel = texture.GetPixel(x, y);
             this.textureR[x, y] = pixel.r;
             this.textureG[x, y] = pixel.g;
             this.textureB[x, y] = pixel.b;
           }
         }
-        Texture2D tex2 = new Texture2D(width, height);
+        Texture2D blurredTexture = new Texture2D(width, height);
         for (int x = 0; x < width; ++x)
         {
-          for (int y = num1; y < height; ++y)
-            tex2.SetPixel(x, y, this.GetBlurPixel(x, y, width, height));
+          for (int y = halfHeight; y < height; ++y)
+            blurredTexture.SetPixel(x, y, this.GetBlurPixel(x, y, width, height));
         }
-        tex2.Apply();
-        Object.Destroy((Object) tex1);
-        tex1 = tex2;
+        blurredTexture.Apply();
+        Object.Destroy(texture);
+        texture = blurredTexture;
       }
       this.interiorRenderer.transform.localScale = new Vector3(1f, 1f, 1f);
-      Sprite fromTexture2D = Sprite.Create(tex1, new Rect(0.0f, 0.0f, (float) ((Texture) renderTexture).width, (float) ((Texture) renderTexture).height), new Vector2(0.5f, 0.5f));
-      SpriteRenderer component = this.interiorRenderer.GetComponent<SpriteRenderer>();
-      component.sprite = fromTexture2D;
-      float num2 = this.camera.orthographicSize * 2f;
-      float x1 = (float) ((double) num2 / (double) Screen.height * (double) Screen.width);
-      this.interiorRenderer.transform.localScale = new Vector3(x1 / component.sprite.bounds.size.x, num2 / component.sprite.bounds.size.y, 1f);
-      RenderTexture.active = (RenderTexture) null;
-      this.camera.targetTexture = (RenderTexture) null;
-      Object.Destroy((Object) renderTexture);
+      Sprite sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, renderTexture.width, renderTexture.height), new Vector2(0.5f, 0.5f));
+      SpriteRenderer spriteRenderer = this.interiorRenderer.GetComponent<SpriteRenderer>();
+      spriteRenderer.sprite = sprite;
+      float viewHeight = this.camera.orthographicSize * 2f;
+      float viewWidth = (float) (viewHeight / (double) Screen.height * Screen.width);
+      this.interiorRenderer.transform.localScale = new Vector3(viewWidth / spriteRenderer.sprite.bounds.size.x, viewHeight / spriteRenderer.sprite.bounds.size.y, 1f);
+      RenderTexture.active = null;
+      this.camera.targetTexture = null;
+      Object.Destroy(renderTexture);
       this.kitchen.SetActive(true);
-      Object.Destroy((Object) this.interior);
+      Object.Destroy(this.interior);
     }
 
     private void InitBlur()
     {
       this.blurMask = new float[this.blurRadius, this.blurRadius];
-      this.maskCenterX = (int) Mathf.Round((float) ((double) this.blurRadius / 2.0));
+      this.maskCenterX = (int) Mathf.Round(this.blurRadius / 2f);
       this.maskCenterY = this.maskCenterX;
-      Vector2 vector2_1 = new Vector2((float) this.maskCenterX, (float) this.maskCenterY);
-      Vector2 vector2_2 = new Vector2()
+      Vector2 center = new Vector2(this.maskCenterX, this.maskCenterY);
+      Vector2 point = new Vector2()
       {
         x = 0.0f,
         y = 0.0f
       };
-      float num1 = Vector2.Distance(vector2_1, vector2_2);
-      float num2 = 0.0f;
-      for (int index1 = 0; index1 < this.blurRadius; ++index1)
+      float maxDistance = Vector2.Distance(center, point);
+      float weightSum = 0.0f;
+      for (int maskX = 0; maskX < this.blurRadius; ++maskX)
       {
-        for (int index2 = 0; index2 < this.blurRadius; ++index2)
+        for (int maskY = 0; maskY < this.blurRadius; ++maskY)
         {
-          vector2_2.x = (float) index1;
-          vector2_2.y = (float) index2;
-          this.blurMask[index1, index2] = this.blurCurve.Evaluate(Vector2.Distance(vector2_1, vector2_2) / num1);
-          num2 += this.blurMask[index1, index2];
+          point.x = maskX;
+          point.y = maskY;
+          this.blurMask[maskX, maskY] = this.blurCurve.Evaluate(Vector2.Distance(center, point) / maxDistance);
+          weightSum += this.blurMask[maskX, maskY];
         }
       }
-      for (int index1 = 0; index1 < this.blurRadius; ++index1)
+      for (int maskX = 0; maskX < this.blurRadius; ++maskX)
       {
-        for (int index2 = 0; index2 < this.blurRadius; ++index2)
-          this.blurMask[index1, index2] /= num2;
+        for (int maskY = 0; maskY < this.blurRadius; ++maskY)
+          this.blurMask[maskX, maskY] /= weightSum;
       }
     }
 
     private Color GetBlurPixel(int px, int py, int width, int height)
     {
-      Color black = Color.black;
-      black.a = 1f;
-      for (int index3 = 0; index3 < this.blurRadius; ++index3)
+      Color color = Color.black;
+      color.a = 1f;
+      for (int maskX = 0; maskX < this.blurRadius; ++maskX)
       {
-        for (int index4 = 0; index4 < this.blurRadius; ++index4)
+        for (int maskY = 0; maskY < this.blurRadius; ++maskY)
         {
-          int num1 = px + (index3 - this.maskCenterX);
-          int num2 = py + (index4 - this.maskCenterY);
-          if (num1 >= 0 && num2 >= 0 && num1 < width && num2 < height)
+          int x = px + (maskX - this.maskCenterX);
+          int y = py + (maskY - this.maskCenterY);
+          if (x >= 0 && y >= 0 && x < width && y < height)
           {
-            float blurMask = this.blurMask[index3, index4];
-            black.r += this.textureR[num1, num2] * blurMask;
-            black.g += this.textureG[num1, num2] * blurMask;
-            black.b += this.textureB[num1, num2] * blurMask;
+            float weight = this.blurMask[maskX, maskY];
+            color.r += this.textureR[x, y] * weight;
+            color.g += this.textureG[x, y] * weight;
+            color.b += this.textureB[x, y] * weight;
           }
         }
       }
-      return black;
+      return color;
     }
   }
 }

@@ -24,9 +24,9 @@ namespace GalleNo.FoodTruck
       this.SetSprite(this.plantsRenderer, this.plantsSprite[BMUserCareer.decorationUpgrade[BMDecorationParam.Plants].GetCurrentLevel()]);
     }
 
-    private void SetSprite(SpriteRenderer[] renderer, Sprite sprite)
+    private void SetSprite(SpriteRenderer[] renderers, Sprite sprite)
     {
-      foreach (SpriteRenderer spriteRenderer in renderer)
+      foreach (SpriteRenderer spriteRenderer in renderers)
         spriteRenderer.sprite = sprite;
     }
   }

@@ -12,13 +12,13 @@ namespace GalleNo.FoodTruck
 
     public void Init(float delay, GameObject particle)
     {
-      this.StartCoroutine("DelayTrueInit", (object) new BMKitchenUpgrade.FloatGameObject(delay, particle));
+      this.StartCoroutine("DelayTrueInit", new BMKitchenUpgrade.FloatGameObject(delay, particle));
     }
 
     private IEnumerator DelayTrueInit(BMKitchenUpgrade.FloatGameObject fg)
     {
-      yield return (object) null;
-      this.TrueInit(fg.f, fg.g);
+      yield return null;
+      this.TrueInit(fg.delay, fg.particle);
     }
 
     private void TrueInit(float delay, GameObject particle)
@@ -32,37 +32,37 @@ namespace GalleNo.FoodTruck
 
     private IEnumerator ShowEffect(float delay)
     {
-      Debug.Log((object) ("ShowEffect: " + this.name));
-      yield return (object) new WaitForSeconds(0.2f);
+      Debug.Log("ShowEffect: " + this.name);
+      yield return new WaitForSeconds(0.2f);
       WaitForEndOfFrame waitForEndOfFrame = new WaitForEndOfFrame();
       while (BMGameplayManager.pause)
-        yield return (object) waitForEndOfFrame;
-      yield return (object) new WaitForSeconds(delay);
-      if ((Object) this.growParticle != (Object) null)
+        yield return waitForEndOfFrame;
+      yield return new WaitForSeconds(delay);
+      if (this.growParticle != null)
         Object.Instantiate<GameObject>(this.growParticle, this.gameObject.transform.position, Quaternion.identity);
       while (true)
       {
         Vector3 localScale = this.gameObject.transform.localScale;
-        localScale.x = QuamelixUtility.Lerp(localScale.x, this.defaultScale.x, Time.deltaTime * 2f * this.growEffectSpeed);
-        localScale.y = QuamelixUtility.Lerp(localScale.y, this.defaultScale.y, Time.deltaTime * 2f * this.growEffectSpeed);
+        localScale.x = QuamelixUtility.Lerp(localScale.x, this.defaultScale.x, Time.deltaTime * BMKitchenUpgrade.growSpeed * this.growEffectSpeed);
+        localScale.y = QuamelixUtility.Lerp(localScale.y, this.defaultScale.y, Time.deltaTime * BMKitchenUpgrade.growSpeed * this.growEffectSpeed);
         this.gameObject.transform.localScale = localScale;
         if (localScale.x != this.defaultScale.x || localScale.y != this.defaultScale.y)
-          yield return (object) waitForEndOfFrame;
+          yield return waitForEndOfFrame;
         else
           break;
       }
-      Debug.Log((object) ("<color=red>End</color> ShowEffect: " + this.name));
+      Debug.Log("<color=red>End</color> ShowEffect: " + this.name);
     }
 
     private struct FloatGameObject
     {
-      public float f;
-      public GameObject g;
+      public float delay;
+      public GameObject particle;
 
-      public FloatGameObject(float f, GameObject g)
+      public FloatGameObject(float delay, GameObject particle)
       {
-        this.f = f;
-        this.g = g;
+        this.delay = delay;
+        this.particle = particle;
       }
     }
   }

@@ -53,9 +53,9 @@ namespace GalleNo.FoodTruck
       {
         if (dish.CompareIngredients(container, true))
         {
-          GameObject gameObject = Object.Instantiate<GameObject>(dish.gameObject);
-          gameObject.SetActive(true);
-          return gameObject;
+          GameObject dishObject = Object.Instantiate<GameObject>(dish.gameObject);
+          dishObject.SetActive(true);
+          return dishObject;
         }
       }
       return null;
@@ -85,15 +85,15 @@ namespace GalleNo.FoodTruck
       return this.availableSize;
     }
 
-    public static BMFoodContainer GetTempContainter()
+    public static BMFoodContainer GetTempContainer()
     {
-      if ((Object) BMMenuCard.tempContainer == (Object) null)
+      if (BMMenuCard.tempContainer == null)
       {
-        GameObject gameObject = new GameObject("TempContainer");
-        gameObject.SetActive(false);
-        if ((Object) BMMenuCard.instance != (Object) null)
-          gameObject.transform.SetParent(BMMenuCard.instance.transform);
-        BMMenuCard.tempContainer = gameObject.AddComponent<BMFoodContainer>();
+        GameObject containerObject = new GameObject("TempContainer");
+        containerObject.SetActive(false);
+        if (BMMenuCard.instance != null)
+          containerObject.transform.SetParent(BMMenuCard.instance.transform);
+        BMMenuCard.tempContainer = containerObject.AddComponent<BMFoodContainer>();
       }
       return BMMenuCard.tempContainer;
     }
