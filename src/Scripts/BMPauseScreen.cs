@@ -49,7 +49,7 @@ namespace GalleNo.FoodTruck {
       musicEnable = !musicEnable;
       SoundsManager.MusicVolume = musicEnable ? 0 : -80;
       if (musicEnable)
-        BMGameplayManager.PlayGamepalayMusic ();
+        BMGameplayManager.PlayGameplayMusic ();
       else
         SoundsManager.StopMusic ();
       CheckSound ();

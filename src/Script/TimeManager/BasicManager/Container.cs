@@ -11,7 +11,7 @@ namespace GalleNo.TimeManagers {
 		public int layer;
 		public bool flip;
 		protected Vector3 defaultScale;
-		protected static List<BMIngredient> tempIngredietns = new List<BMIngredient>(10);
+		protected static List<BMIngredient> tempIngredients = new List<BMIngredient>(10);
 		public float scale = 1f;
 
 		public override void Awake() {
@@ -24,30 +24,30 @@ namespace GalleNo.TimeManagers {
 		}
 
 		protected virtual void PrepareTempIngredients(BMFoodContainer foodContainer) {
-			tempIngredietns.Clear();
+			tempIngredients.Clear();
 			if(this.foodContainer != null) {
 				foreach(BMIngredient ing in this.foodContainer.GetIngredients()) {
-					tempIngredietns.Add(ing);
+					tempIngredients.Add(ing);
 				}
 			}
 			if(foodContainer != null) {
 				foreach(BMIngredient ing in foodContainer.GetIngredients()) {
-					tempIngredietns.Add(ing);
+					tempIngredients.Add(ing);
 				}
 			}
 		}
 
 		protected virtual void SetHighlight(bool active) {
-			float scale = active ? 1.1f : 1f;
+			float highlightScale = active ? 1.1f : 1f;
 			if(foodContainer != null) {
-				foodContainer.transform.localScale = Vector3.one * this.scale * foodContainer.GetScale() * scale;
+				foodContainer.transform.localScale = Vector3.one * this.scale * foodContainer.GetScale() * highlightScale;
 				if(flip) {
 					foodContainer.transform.localScale = Vector3.Scale(foodContainer.transform.localScale, new Vector3(-1f, 1f, 1f));
 				}
 				transform.localScale = defaultScale;
 			}
 			else {
-				transform.localScale = defaultScale * scale;
+				transform.localScale = defaultScale * highlightScale;
 			}
 		}
 

@@ -86,14 +86,14 @@ namespace GalleNo.FoodTruck
 			if (!canUse)
 				return;
 			
-			GameObject obj;
+			GameObject heldObject;
 			if (prepareState < 2f)
 			{
 				if (foodObject == null)
 				{
 					foodObject = GameObject.Instantiate(food.gameObject);
 				}
-				obj = foodObject;
+				heldObject = foodObject;
 			}
 			else
 			{
@@ -101,12 +101,12 @@ namespace GalleNo.FoodTruck
 				{
 					overdoneObject = GameObject.Instantiate(overdone.gameObject);
 				}
-				obj = overdoneObject;
+				heldObject = overdoneObject;
 			}
-			obj.GetComponent<BMFoodContainer>().SetSortingLayer(HOLD_LAYER);
-			obj.SetActive(true);
-			obj.transform.position = GalleNo.TimeManagers.EventSystem.GetTouchPosition();
-			foodContainer = obj.GetComponent<BMFoodContainer>();
+			heldObject.GetComponent<BMFoodContainer>().SetSortingLayer(HOLD_LAYER);
+			heldObject.SetActive(true);
+			heldObject.transform.position = GalleNo.TimeManagers.EventSystem.GetTouchPosition();
+			foodContainer = heldObject.GetComponent<BMFoodContainer>();
 			
 			dessert.SetActive(false);
 		}
@@ -163,18 +163,18 @@ namespace GalleNo.FoodTruck
 			if (prepareState >= 1f)
 				return;
 			
-			float val = Mathf.Abs(value) * Time.deltaTime * 0.05f;
-			if ((prepareState < AnimStepValue(1) && prepareState + val >= AnimStepValue(1)) ||
-				(prepareState < AnimStepValue(2) && prepareState + val >= AnimStepValue(2)) ||
-				(prepareState < AnimStepValue(3) && prepareState + val >= AnimStepValue(3)))
+			float mixAmount = Mathf.Abs(value) * Time.deltaTime * 0.05f;
+			if ((prepareState < AnimStepValue(1) && prepareState + mixAmount >= AnimStepValue(1)) ||
+				(prepareState < AnimStepValue(2) && prepareState + mixAmount >= AnimStepValue(2)) ||
+				(prepareState < AnimStepValue(3) && prepareState + mixAmount >= AnimStepValue(3)))
 			{
 				PlaySoundPrepare();
 			}
 			
-			prepareState += val;	
+			prepareState += mixAmount;	
 			FillAmount = Mathf.Clamp01(prepareState / 2);
 			
-			spoonIndicatorAnim.speed = Mathf.Lerp(spoonIndicatorAnim.speed, Mathf.Clamp(val * 500, 0f, 2f), 0.5f);
+			spoonIndicatorAnim.speed = Mathf.Lerp(spoonIndicatorAnim.speed, Mathf.Clamp(mixAmount * 500, 0f, 2f), 0.5f);
 			
 			spoon.SetActive(false);
 			if (spoonIndicator != null)
@@ -210,7 +210,7 @@ namespace GalleNo.FoodTruck
 
 		public virtual void Update()
 		{
-			if (BMGameplayManager.pause || pause || EventSystem.GetDragEventSystem() == (GalleNo.TimeManagers.EventSystem)this || prepareState < 1f || prepareState > 2f)
+			if (BMGameplayManager.pause || pause || EventSystem.GetDragEventSystem() == this || prepareState < 1f || prepareState > 2f)
 			{
 				return;
 			}

@@ -61,16 +61,16 @@ namespace GalleNo.FoodTruck
 			}
 			else if (prepareState >= 1f && prepareState < 2f)
 			{
-				int p = Mathf.Max(portions, 1);
+				int portionsLeft = Mathf.Max(portions, 1);
 				foreach (GalleNo.TimeManagers.Container con in onClickDestination)
 				{
-					if (p <= 0)
+					if (portionsLeft <= 0)
 						break;
 					if (con != null && con.gameObject.activeSelf && con.foodContainer == null)
 					{
 						foodContainer = food;
 						con.OnPut(this);
-						p--;
+						portionsLeft--;
 						SoundsManager.PlaySound(SoundsName.bone_grab);
 					}
 				}
@@ -177,7 +177,7 @@ namespace GalleNo.FoodTruck
 				anim.speed = 1f;
 			}
 			
-			if (prepareState >= 1f && EventSystem.GetDragEventSystem() == (GalleNo.TimeManagers.EventSystem)this)
+			if (prepareState >= 1f && EventSystem.GetDragEventSystem() == this)
 				return;
 			
 			if (prepareState < 1f)	

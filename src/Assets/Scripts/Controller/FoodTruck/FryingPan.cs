@@ -112,7 +112,7 @@ namespace GalleNo.FoodTruck
 				return;
 			}
 			
-			if (EventSystem.GetDragEventSystem() == (GalleNo.TimeManagers.EventSystem)this)
+			if (EventSystem.GetDragEventSystem() == this)
 				return;
 			
 			if (prepareState < 1f)	
@@ -180,18 +180,17 @@ namespace GalleNo.FoodTruck
 			if (foodContainer == null)
 				return false;
 			
-			tempIngredietns.Clear();
+			tempIngredients.Clear();
 			if (foodContainer != null)
 			{
 				foreach (BMIngredient item in foodContainer.GetIngredients())
 				{
-					BMIngredient ing = item;
-					ing.state = state;
-					tempIngredietns.Add(ing);
+					item.state = state;
+					tempIngredients.Add(item);
 				}
 			}
 			
-			return CreateDish(BMFoodContainer.GetTempContainer(tempIngredietns));
+			return CreateDish(BMFoodContainer.GetTempContainer(tempIngredients));
 		}
 		
 		protected virtual bool IsFryingAvailable()

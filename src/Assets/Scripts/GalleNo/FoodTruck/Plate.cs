@@ -39,14 +39,14 @@ namespace GalleNo.FoodTruck
 			if(container == null || container.foodContainer == null) return;
 			
 			PrepareTempIngredients(container.foodContainer);
-			BMFoodContainer tempContainer = BMFoodContainer.GetTempContainer(Container.tempIngredietns);
+			BMFoodContainer tempContainer = BMFoodContainer.GetTempContainer(Container.tempIngredients);
 			if(!BMMenuCard.GetInstance().FindDish(tempContainer)) return;
 
-			foreach(var rd in requiredDishes)
+			foreach(var requiredDish in requiredDishes)
 			{
-				if(rd != null && 
-				   (onlyIdentical && rd.CompareIngredients(tempContainer, true) ||
-				 	!onlyIdentical && rd.CompareSimilarIngredients(tempContainer, true)))
+				if(requiredDish != null && 
+				   (onlyIdentical && requiredDish.CompareIngredients(tempContainer, true) ||
+				 	!onlyIdentical && requiredDish.CompareSimilarIngredients(tempContainer, true)))
 				{
 					SetHighlight(true);
 					break;
@@ -59,12 +59,12 @@ namespace GalleNo.FoodTruck
 			if(foodContainer == null) return false;
 
 			PrepareTempIngredients(foodContainer);
-			BMFoodContainer tempContainer = BMFoodContainer.GetTempContainer(Container.tempIngredietns);
-			foreach(var rd in requiredDishes)
+			BMFoodContainer tempContainer = BMFoodContainer.GetTempContainer(Container.tempIngredients);
+			foreach(var requiredDish in requiredDishes)
 			{
-				if(rd != null && 
-				   (onlyIdentical && rd.CompareIngredients(tempContainer, true) ||
-				 	!onlyIdentical && rd.CompareSimilarIngredients(tempContainer, true)))
+				if(requiredDish != null && 
+				   (onlyIdentical && requiredDish.CompareIngredients(tempContainer, true) ||
+				 	!onlyIdentical && requiredDish.CompareSimilarIngredients(tempContainer, true)))
 				{
 					return CreateDish(tempContainer);
 				}

@@ -55,7 +55,7 @@ namespace GalleNo.FoodTruck {
 				return;
 			}
 			PrepareTempIngredients(container.foodContainer);
-			if(BMMenuCard.GetInstance().FindDish(BMFoodContainer.GetTempContainer(tempIngredietns))) {
+			if(BMMenuCard.GetInstance().FindDish(BMFoodContainer.GetTempContainer(tempIngredients))) {
 				SetHighlight(true);
 			}
 		}
@@ -76,7 +76,7 @@ namespace GalleNo.FoodTruck {
 				return false;
 			}
 			PrepareTempIngredients(foodContainer);
-			return CreateDish(BMFoodContainer.GetTempContainer(tempIngredietns));
+			return CreateDish(BMFoodContainer.GetTempContainer(tempIngredients));
 		}
 
 		protected bool CreateDish(BMFoodContainer foodContainer) {

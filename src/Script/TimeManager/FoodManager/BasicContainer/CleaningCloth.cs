@@ -15,7 +15,7 @@ namespace GalleNo.FoodTruck {
 		protected GameObject touchObject;
         private AudioSource cleanSound;
         private Vector3 lastDirection;
-        private float lastV;
+        private float lastSpeed;
         private float lastWipeDistance;
         private float lastSoundTime;
 
@@ -35,7 +35,7 @@ namespace GalleNo.FoodTruck {
 				return;
 			}
 			if(touchObject == null) {
-				touchObject = Instantiate(towelPrefab) as GameObject;
+				touchObject = Instantiate(towelPrefab);
 			}
 			touchObject.SetActive(false);
 			touchObject.transform.position = transform.position;
@@ -55,16 +55,16 @@ namespace GalleNo.FoodTruck {
 				BMUserCareer.Dirt = fillAmount;
 				clearValue -= 0.15f;
 			}
-            float v = Mathf.Max(Mathf.Abs(direction.x), Mathf.Abs(direction.y));
-            if (v != 0f)
+            float speed = Mathf.Max(Mathf.Abs(direction.x), Mathf.Abs(direction.y));
+            if (speed != 0f)
             {
-                lastV = UnityEngine.Mathf.Lerp(lastV, v, Time.deltaTime * 5f);
+                lastSpeed = UnityEngine.Mathf.Lerp(lastSpeed, speed, Time.deltaTime * 5f);
             }
             if (lastDirection.x != 0f && direction.x != 0f && Mathf.Sign(lastDirection.x) != Mathf.Sign(direction.x)
                 && lastSoundTime + 0.1f < Time.realtimeSinceStartup)
             {
                 cleanSound.Stop();
-                cleanSound.volume = Mathf.Clamp01(0.4f + lastV * 1.5f);
+                cleanSound.volume = Mathf.Clamp01(0.4f + lastSpeed * 1.5f);
                 cleanSound.Play();
                 lastSoundTime = Time.realtimeSinceStartup + UnityEngine.Random.Range(0f, 0.1f);
                 lastWipeDistance = 0f;
@@ -80,7 +80,7 @@ namespace GalleNo.FoodTruck {
                 touchObject.SetActive(true);
                 touchObject.transform.GetChild(0).position = GetTouchPosition();
             }
-            (towelRenderer as Renderer).enabled = false;
+            towelRenderer.enabled = false;
 			if(fillAmount <= 0f) {
 				onPrepareEvent.Invoke();
 			}
@@ -92,7 +92,7 @@ namespace GalleNo.FoodTruck {
 				touchObject.transform.GetChild(1).localPosition = Vector3.zero;
 				touchObject.SetActive(false);
             }
-            (towelRenderer as Renderer).enabled = true;
+            towelRenderer.enabled = true;
         }
 
 		protected float FillAmount {
