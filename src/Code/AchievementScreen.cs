@@ -35,20 +35,20 @@ namespace GalleNo.FoodTruck {
         {
             for (int i = 0; i < Achievements.GetAchievements().Count; ++i)
             {
-                var obj = Instantiate(achiDetailPrefab, panel.transform, false);
+                var item = Instantiate(achiDetailPrefab, panel.transform, false);
 
-                var compo = obj.GetComponent<AchievementDetailScreen>();
+                var detailScreen = item.GetComponent<AchievementDetailScreen>();
 
                 var achievement = Achievements.GetAchievements()[i];
 
                 // custom text adjusting
                 if(i == 15 && BMUserCareer.languageId == 1)
                 {
-                    var text = obj.transform.GetChild(0).FindChild("Name").GetChild(0).GetComponent<Text>();
+                    var text = item.transform.GetChild(0).FindChild("Name").GetChild(0).GetComponent<Text>();
                     text.fontSize = 24;
                 }
                 
-                compo.SetData(achievement);
+                detailScreen.SetData(achievement);
             }
 
             layout.UpdateLayout();

@@ -14,21 +14,21 @@ namespace GalleNo.FoodTruck {
         }
 
         void Start() {
-            Text compo = GetComponent<Text>();
-            Statistics s = StatisticsManager.GetStatistics(id);
-            if (s == null)
+            Text label = GetComponent<Text>();
+            Statistics statistics = StatisticsManager.GetStatistics(id);
+            if (statistics == null)
                 return;
 
             // int
             if (type == Type.IntValue) {
-                compo.text = "" + (int)s.GetValue();
+                label.text = "" + (int)statistics.GetValue();
             }
             // time
             else if (type == Type.Time) {
-                int val = (int)s.GetValue();
-                int hour = val / 3600;
-                int minute = (val % 3600) / 60;
-                compo.text = hour + ":" + minute.ToString("00");
+                int seconds = (int)statistics.GetValue();
+                int hour = seconds / 3600;
+                int minute = (seconds % 3600) / 60;
+                label.text = hour + ":" + minute.ToString("00");
             }
 
         }

@@ -37,7 +37,7 @@ namespace GalleNo.FoodTruck {
     float ingredientTime;
     int ingredientID;
     
-    Sprite[] ingredientsSprite;
+    Sprite[] newUnlockSprites;
     
     float starsDelay;
     float addMoneyDelay;
@@ -67,12 +67,12 @@ namespace GalleNo.FoodTruck {
     
     public void Start () {
       addMoneyDelay = 2f;
-      int tempMusic = Mathf.Min(BMUserCareer.GetCurrentLevelID() / 15, 3);
-      if (tempMusic == 0)
+      int environment = Mathf.Min(BMUserCareer.GetCurrentLevelID() / 15, 3);
+      if (environment == 0)
         musicId = SoundsName.music_mouintains;
-      else if (tempMusic == 1)
+      else if (environment == 1)
         musicId = SoundsName.music_amusementpark;
-      else if (tempMusic == 2)
+      else if (environment == 2)
         musicId = SoundsName.music_beach;
       else
         musicId = SoundsName.music_forest;
@@ -131,12 +131,12 @@ namespace GalleNo.FoodTruck {
           BMUserCareer.CheckUnlockEquipment();
           BMUserCareer.FindNewUnlockForLevel(currentLevel+1);
           if (BMUserCareer.newUnlockList.Count>0) {
-            int temp = 0;
+            int equipmentID = 0;
             int count = BMUserCareer.newUnlockList.Count;
-            ingredientsSprite = new Sprite[count];
+            newUnlockSprites = new Sprite[count];
             for (int i=0; i<count; i++) {
-              temp = BMUserCareer.newUnlockList[i];
-              ingredientsSprite[i] = ingredientsSprites[temp];
+              equipmentID = BMUserCareer.newUnlockList[i];
+              newUnlockSprites[i] = ingredientsSprites[equipmentID];
             }
             newIngredientAvailable = true;
           }
@@ -257,7 +257,7 @@ namespace GalleNo.FoodTruck {
           if (ingredientID >= BMUserCareer.newUnlockList.Count) {
             ingredientID = 0;
           }
-          ingredientIcon.sprite = ingredientsSprite[ingredientID];
+          ingredientIcon.sprite = newUnlockSprites[ingredientID];
           ingredientName.text = BMLanguagePack.GetTranslatedString(BMEquipmentParam.name[BMUserCareer.newUnlockList[ingredientID]]);
         }
         ingredientTime += Time.deltaTime;

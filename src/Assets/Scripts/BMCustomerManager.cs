@@ -118,7 +118,7 @@ namespace GalleNo.FoodTruck {
 
         randOrderList[i] = new CustomerOrder();       // stworz grupe orderow
         int orderID = 0;
-        for (int j = 0; j < 3; j++) {                 // przjscie po orderach i dodanie ich to grupy
+        for (int j = 0; j < BMLevelOrder.maxDishes; j++) {                 // przjscie po orderach i dodanie ich to grupy
           orderID = linfo.orderList[i].order[j];
           if (orderID > 0)
             randOrderList[i].orderList.Add(orderID);
@@ -147,7 +147,7 @@ namespace GalleNo.FoodTruck {
     {
       int levelNr = currLevel + 1;
 
-      float levelPoints = (float)levelNr / 60f;
+      float levelPoints = levelNr / 60f;
       float spawnBigCustChance = levelPoints * maxBigCustProb;
 
       if (levelNr >= minLevelBigCust && spawnBigCustChance >= Random.value || BMConsoleScreen.alwaysBigGuyInScene)
@@ -306,11 +306,11 @@ namespace GalleNo.FoodTruck {
 
       float dishPerCust = Mathf.Clamp(dishesPerCustomer, 1f, 3f);
 
-      int k = Mathf.FloorToInt(dishesPrice / (averagePrice * dishPerCust));
+      int customerCount = Mathf.FloorToInt(dishesPrice / (averagePrice * dishPerCust));
 
-      BMGameplayManager.SetCustomers(k);
+      BMGameplayManager.SetCustomers(customerCount);
 
-      Debug.Log("Customers Info: " + k + "  " + dishesPrice + " dishes avg: " + averagePrice + "  DishesPerCustomer: " + dishPerCust);
+      Debug.Log("Customers Info: " + customerCount + "  " + dishesPrice + " dishes avg: " + averagePrice + "  DishesPerCustomer: " + dishPerCust);
 
       if (randOrderList != null)
         for (int i = 0; i < randOrderList.Length; i++) {
@@ -321,19 +321,19 @@ namespace GalleNo.FoodTruck {
         }
       randOrderList = null;
 
-      randOrderList = new CustomerOrder[k];
-      for (int i = 0; i < k; i++) {
+      randOrderList = new CustomerOrder[customerCount];
+      for (int i = 0; i < customerCount; i++) {
         randOrderList[i] = new CustomerOrder();
       }
 
 
 
-      bool diff = false;
+      bool done = false;
       float orderSum = 0f;
 
 
 
-      for (int i = 0; i < k; i++) {
+      for (int i = 0; i < customerCount; i++) {
         int randomID = UnityEngine.Random.Range(0, availableOrders.Length);
         orderSum += availableOrdersFC[randomID].GetPrice();
         randOrderList[i].orderList.Add(randomID);
@@ -341,24 +341,24 @@ namespace GalleNo.FoodTruck {
 
 
       int counter = 0;
-      while (!diff) {
+      while (!done) {
         counter++;
         if (counter > 1000)
-          diff = true;
+          done = true;
 
         if (orderSum < dishesPrice) //create new orders
         {
-          int notAddOrder = GetMinCustomerOrders();
-          if (notAddOrder >= 3) {   //too many orders, weird situation, remove cheapest order
-            float expensiveOrder = 0f;
+          int minOrderCount = GetMinCustomerOrders();
+          if (minOrderCount >= 3) {   //too many orders, weird situation, remove cheapest order
+            float cheapestOrder = 0f;
 
             int customerId = 0;
             int placeId = 0;
-            for (int i = 0; i < k; i++)
+            for (int i = 0; i < customerCount; i++)
               for (int j = 0, count = randOrderList[i].orderList.Count; j < count; j++) {
                 foodContainer = availableOrdersFC[randOrderList[i].orderList[j]];
-                if ((i == 0 && j == 0) || expensiveOrder > foodContainer.GetPrice()) {
-                  expensiveOrder = foodContainer.GetPrice();
+                if ((i == 0 && j == 0) || cheapestOrder > foodContainer.GetPrice()) {
+                  cheapestOrder = foodContainer.GetPrice();
                   customerId = i;
                   placeId = j;
                 }
@@ -372,7 +372,7 @@ namespace GalleNo.FoodTruck {
 
           } else {
             int addNewOrderId = UnityEngine.Random.Range(0, availableOrders.Length);
-            List<int> listId = GetOrderListWithParams(notAddOrder, addNewOrderId);
+            List<int> listId = GetOrderListWithParams(minOrderCount, addNewOrderId);
             if (listId.Count > 0) {
               int randomCustId = UnityEngine.Random.Range(0, listId.Count);
               orderSum += availableOrdersFC[addNewOrderId].GetPrice();
@@ -381,13 +381,13 @@ namespace GalleNo.FoodTruck {
           }
         } else if (orderSum >= dishesPrice + averagePrice) // Remove expensive orders
         {
-          int checkLimit = GetMaxCustomerOrders();
-          if (checkLimit <= 1) {
+          int maxOrderCount = GetMaxCustomerOrders();
+          if (maxOrderCount <= 1) {
             float expensiveOrder = 0f;
 
             int customerId = 0;
             int placeId = 0;
-            for (int i = 0; i < k; i++) {
+            for (int i = 0; i < customerCount; i++) {
               for (int j = 0, count = randOrderList[i].orderList.Count; j < count; j++) {
                 foodContainer = availableOrdersFC[randOrderList[i].orderList[j]];
                 if ((i == 0 && j == 0) || expensiveOrder < foodContainer.GetPrice()) {
@@ -408,7 +408,7 @@ namespace GalleNo.FoodTruck {
 
 
           } else {
-            List<int> listId = GetOrderListWithMinOrderSize(checkLimit);
+            List<int> listId = GetOrderListWithMinOrderSize(maxOrderCount);
             if (listId.Count > 0) {
               int randomCustId = UnityEngine.Random.Range(0, listId.Count);
               int customerId = listId[randomCustId];
@@ -429,7 +429,7 @@ namespace GalleNo.FoodTruck {
             }
           }
         } else
-          diff = true;
+          done = true;
 
 
 
@@ -657,14 +657,14 @@ namespace GalleNo.FoodTruck {
     }
 
     //Adds order and sums up a count
-    private int AddOrderToBigCustomer(BMCustomer custTemp)
+    private int AddOrderToBigCustomer(BMCustomer customer)
     {
       int orderCount = randOrderList[customersCounter].orderList.Count;
 
       for (int i = 0; i < orderCount; i++)                                  
       {                                                                      
         BMFoodContainer foodContainer = BMMenuCard.GetInstance().GetDish(randOrderList[customersCounter].orderList[i]).GetComponent<BMFoodContainer>();  //get dish price to calculate money. 
-        custTemp.customerContainer.AddOrder(foodContainer);
+        customer.customerContainer.AddOrder(foodContainer);
       }
 
       return orderCount;
@@ -725,12 +725,12 @@ namespace GalleNo.FoodTruck {
 
       availableOrders = new GameObject[menuCard.GetAvailableSize()];
       availableOrdersFC = new BMFoodContainer[availableOrders.Length];
-      int k2 = 0;
+      int availableIndex = 0;
       for (int i = 0; i < menuCard.dishes.Length; i++) {
         if (menuCard.IsAvailable(i) == true) {
-          availableOrders[k2] = menuCard.dishes[i].gameObject;
-          availableOrdersFC[k2] = menuCard.dishes[i];
-          k2++;
+          availableOrders[availableIndex] = menuCard.dishes[i].gameObject;
+          availableOrdersFC[availableIndex] = menuCard.dishes[i];
+          availableIndex++;
         }
       }
 
@@ -805,9 +805,7 @@ namespace GalleNo.FoodTruck {
 
     public static GameObject GetOrderBackground() {
 
-      GameObject orderBg = GameObject.Instantiate(orderBG);
-
-      return orderBg;
+      return GameObject.Instantiate(orderBG);
     }
 
     //Returns objects (tip or money) depending on value

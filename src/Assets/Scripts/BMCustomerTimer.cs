@@ -25,15 +25,15 @@ namespace GalleNo.FoodTruck {
       timeValue = Mathf.Clamp(value, 0f, 1f);
       timeProgress.fillAmount = timeValue;
 
-      Color temp = timeProgress.color;
+      Color color = timeProgress.color;
 
-      temp.r = red.r + (green.r - red.r) * timeValue;
-      temp.g = red.g + (green.g - red.g) * timeValue;
-      temp.b = red.b + (green.b - red.b) * timeValue;
-      temp.a = red.a + (green.a - red.a) * timeValue;
+      color.r = red.r + (green.r - red.r) * timeValue;
+      color.g = red.g + (green.g - red.g) * timeValue;
+      color.b = red.b + (green.b - red.b) * timeValue;
+      color.a = red.a + (green.a - red.a) * timeValue;
 
 
-      timeProgress.color = temp;
+      timeProgress.color = color;
     }
 
   }

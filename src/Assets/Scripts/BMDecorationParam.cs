@@ -71,12 +71,12 @@ namespace GalleNo.FoodTruck
 
         public float GetAvailableWaitingTime()
         {
-            float tipAmount = 0f;
+            float waitTime = 0f;
             for (int i = 0; i < waitingTime.Length; i++)
                 if (isAvailable[i])
-                    tipAmount += waitingTime[i];
+                    waitTime += waitingTime[i];
 
-            return tipAmount;
+            return waitTime;
         }
 
         public float GetAvailableTipAmount()

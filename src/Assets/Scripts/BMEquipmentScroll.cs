@@ -38,8 +38,8 @@ public class BMEquipmentScroll : MonoBehaviour
             UnselectDecoration();
 
             RectTransform content = scrollRect.gameObject.GetComponent<RectTransform>();
-            float normalHeight = items.Length * 110f - content.rect.height;
-            float startPos = normalHeight > 0f ? 1f - 110f * startActiveItem / normalHeight : 1f;
+            float normalHeight = items.Length * BMEquipmentItem.inactiveSize - content.rect.height;
+            float startPos = normalHeight > 0f ? 1f - BMEquipmentItem.inactiveSize * startActiveItem / normalHeight : 1f;
 
             startPos = (startPos < 0f)? 0f: startPos;
 

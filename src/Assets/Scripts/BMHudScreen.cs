@@ -63,15 +63,15 @@ public class BMHudScreen : UIScreen
         maxMoney = BMUserCareer.levelInfo[currentLevel].starsScore[2];
         maxTime = BMUserCareer.levelInfo[currentLevel].time;
 
-		const float splitLeght = 108f;
+		const float splitLength = 108f;
 
 		BMLevelInfo userInfo = BMUserCareer.levelInfo[currentLevel];
 
         float posX1 = (userInfo.starsScore[0]*100f/userInfo.starsScore[2]);
         float posX2 = (userInfo.starsScore[1]*100f/userInfo.starsScore[2]);
 
-		posX1 = (posX1 - 50) * splitLeght/(100-50);
-		posX2 = (posX2 - 50) * splitLeght/(100-50);
+		posX1 = (posX1 - 50) * splitLength/(100-50);
+		posX2 = (posX2 - 50) * splitLength/(100-50);
 
         RectTransform rect = starsEmpty[0].GetComponent<RectTransform>();
         rect.anchoredPosition = new Vector2(posX1, rect.anchoredPosition.y);
@@ -140,24 +140,24 @@ public class BMHudScreen : UIScreen
             speed = delta;
 
         visibleMoney = BMApplicationData.Lerp(visibleMoney, BMGameplayManager.GetMoney(), Time.deltaTime * speed * 1);
-        int cMint = (int) visibleMoney;
+        int shownMoney = (int) visibleMoney;
 
-        moneyText.text = "" + cMint;
+        moneyText.text = "" + shownMoney;
         customerText.text = "" + BMGameplayManager.GetRemainderCustomers();
 
-		float scretchPosition = visibleMoney/maxMoney;
-		scretchPosition = Mathf.Clamp01(scretchPosition);
+		float stretchPosition = visibleMoney/maxMoney;
+		stretchPosition = Mathf.Clamp01(stretchPosition);
 
-		progressScore.fillAmount = scretchPosition;
+		progressScore.fillAmount = stretchPosition;
 
         for(int i = 0 ; i < 3; ++i)
         {
-            if(!visibleStars[i] && cMint >= BMUserCareer.levelInfo[currentLevel].starsScore[i])
+            if(!visibleStars[i] && shownMoney >= BMUserCareer.levelInfo[currentLevel].starsScore[i])
             {
                 visibleStars[i] = true;
                 stars[i].SetActive(true);
             }
-            else if(visibleStars[i] && cMint < BMUserCareer.levelInfo[currentLevel].starsScore[i])
+            else if(visibleStars[i] && shownMoney < BMUserCareer.levelInfo[currentLevel].starsScore[i])
             {
                 visibleStars[i] = false;
                 stars[i].SetActive(false);

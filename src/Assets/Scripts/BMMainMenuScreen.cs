@@ -44,11 +44,11 @@ public class BMMainMenuScreen : UIScreen
 
     IEnumerator OnLoad()
     {
-        WaitForSeconds w = new WaitForSeconds(0.05f);
+        WaitForSeconds wait = new WaitForSeconds(0.05f);
 
         while(!UIScreen.IsLoaded(BMScenesList.MainMenu) || UIScreen.IsLoaded(BMScenesList.Init))
         {
-            yield return w;
+            yield return wait;
         }
 
         SoundsManager.PlayMusicFade(global::SoundsName.music_menu, 1, .6f);

@@ -11,10 +11,10 @@ namespace GalleNo
 
 		public void PlaySoundRandom(string names)
 		{
-			string[] snames = names.Split(' ');
-			if (snames.Length > 1)
+			string[] soundNames = names.Split(' ');
+			if (soundNames.Length > 1)
 			{
-				SoundsManager.PlaySound(snames[Random.Range(0, snames.Length)]);
+				SoundsManager.PlaySound(soundNames[Random.Range(0, soundNames.Length)]);
 			}
 			else
 			{

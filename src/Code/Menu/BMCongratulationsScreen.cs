@@ -24,12 +24,12 @@ namespace GalleNo.FoodTruck {
 
             //Calc stars
             int levelCounter = BMUserCareer.levelInfo.Length;
-            int s = 0;
-            int allS = levelCounter * 3;
+            int userStars = 0;
+            int maxStars = levelCounter * 3;
             for (int i = 0; i < levelCounter; i++) {
-                s += BMUserCareer.levelInfo[i].userStars;
+                userStars += BMUserCareer.levelInfo[i].userStars;
             }
-            stars.text = "" + s + "/" + allS;
+            stars.text = "" + userStars + "/" + maxStars;
 
             //Upgrade shop
             BMUserCareer.UpdateInteriorUpgrade();

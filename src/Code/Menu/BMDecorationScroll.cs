@@ -29,17 +29,17 @@ namespace GalleNo.FoodTruck {
         void Update() {
             if (startActive) {
                 items[startActiveItem].SetActive(true);
-                scrollBar.value = (items.Length - startActiveItem - 1.0f) / ((float)items.Length + 3.0f);
+                scrollBar.value = (items.Length - startActiveItem - 1.0f) / (items.Length + 3.0f);
 
                 UnselectEquipment();
 
                 RectTransform rect = scrollRect.gameObject.GetComponent<RectTransform>();
-                float contentSize = items.Length * 110.0f - rect.rect.height;
+                float contentSize = items.Length * BMUpgradeItem.inactiveSize - rect.rect.height;
 
-                float val = 1.0f - (110.0f * (startActiveItem + 3.0f)) / contentSize;
-                val = val < 0 ? 0 : val;
+                float scrollPosition = 1.0f - (BMUpgradeItem.inactiveSize * (startActiveItem + 3.0f)) / contentSize;
+                scrollPosition = scrollPosition < 0 ? 0 : scrollPosition;
 
-                scrollRect.verticalNormalizedPosition = val;
+                scrollRect.verticalNormalizedPosition = scrollPosition;
 
                 startActiveItem = 0;
                 startActive = false;

@@ -123,12 +123,12 @@ namespace GalleNo.FoodTruck {
         }
 
         public Sprite GetUpgradeIcon() {
-            int currentLevel = BMUserCareer.equipment[equipmentParamID].GetCurrentLevel() + 1;
-            currentLevel++;
-            if (currentLevel >= upgradeIcon.Length) {
-                currentLevel--;
+            int iconIndex = BMUserCareer.equipment[equipmentParamID].GetCurrentLevel() + 1;
+            iconIndex++;
+            if (iconIndex >= upgradeIcon.Length) {
+                iconIndex--;
             }
-            return upgradeIcon[currentLevel];
+            return upgradeIcon[iconIndex];
         }
 
         public float GetHeight() {

@@ -27,12 +27,12 @@ namespace GalleNo.FoodTruck
         public void OnScrollingContent()
         {
             Transform contentTransform = content.transform;
-            foreach (Transform c in contentTransform)
+            foreach (Transform child in contentTransform)
             {
-                bool isActive = Mathf.Abs(viewPort.InverseTransformPoint(c.position).y) < viewPort.rect.height + -barsOffsetY;
-                if (isActive != c.gameObject.activeSelf)
+                bool isActive = Mathf.Abs(viewPort.InverseTransformPoint(child.position).y) < viewPort.rect.height + -barsOffsetY;
+                if (isActive != child.gameObject.activeSelf)
                 {
-                    c.gameObject.SetActive(isActive);
+                    child.gameObject.SetActive(isActive);
                 }
             }
         }
@@ -54,14 +54,14 @@ namespace GalleNo.FoodTruck
 
         private void SetDescriptions(List<BMFoodContainer> dishes, List<BMFoodContainer> ingredients, GameObject content)
         {
-            GameObject deskPrefab = Resources.Load<GameObject>("EncyklopediaDescription");
+            GameObject descriptionPrefab = Resources.Load<GameObject>("EncyklopediaDescription");
 
             foreach (BMFoodContainer dish in dishes)
             {
-                GameObject newDesk = Instantiate(deskPrefab);
-                newDesk.transform.SetParent(content.transform);
-                newDesk.transform.localScale = deskPrefab.transform.localScale;
-                newDesk.transform.localPosition = deskPrefab.transform.position + Vector3.up * currOffsetY;
+                GameObject newDescription = Instantiate(descriptionPrefab);
+                newDescription.transform.SetParent(content.transform);
+                newDescription.transform.localScale = descriptionPrefab.transform.localScale;
+                newDescription.transform.localPosition = descriptionPrefab.transform.position + Vector3.up * currOffsetY;
 
                 List<BMFoodContainer> currIngredients = new List<BMFoodContainer>();
                 foreach (BMIngredient ingredient in dish.GetIngredients())
@@ -69,10 +69,10 @@ namespace GalleNo.FoodTruck
                     currIngredients.Add(ingredients.Where(x => x.GetIngredients().Contains(ingredient)).First());
                 }
 
-                EncyklopediaContentDescription currentDescriptionContent = newDesk.GetComponent<EncyklopediaContentDescription>().InitDescription(dish, currIngredients);
+                EncyklopediaContentDescription currentDescriptionContent = newDescription.GetComponent<EncyklopediaContentDescription>().InitDescription(dish, currIngredients);
                 currOffsetY += barsOffsetY;
 
-                SetScrollPosition(dish.id, newDesk.transform.localPosition.y);
+                SetScrollPosition(dish.id, newDescription.transform.localPosition.y);
                 SetNewVisuals(currentDescriptionContent, dish.id);
             }
         }

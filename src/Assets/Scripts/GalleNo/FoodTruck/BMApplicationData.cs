@@ -39,14 +39,14 @@ namespace GalleNo.FoodTruck
             if (BMUserCareer.languageId < 0)
             {
                 string systemLanguage = Application.systemLanguage.ToString();
-                string defaultLocale = string.Empty;
+                string defaultCountry = string.Empty;
                 if (Application.platform == RuntimePlatform.Android)
-                using (var androidJavaClass = new AndroidJavaClass("java.util.Locale"))
+                using (var localeClass = new AndroidJavaClass("java.util.Locale"))
                 {
-                    using (AndroidJavaObject androidJavaObject = androidJavaClass.CallStatic<AndroidJavaObject>("getDefault"))
+                    using (AndroidJavaObject locale = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
                     {
-                        defaultLocale = androidJavaObject.Call<string>(
-                        "getDisplayCountry", androidJavaClass.GetStatic<AndroidJavaObject>("ENGLISH")
+                        defaultCountry = locale.Call<string>(
+                        "getDisplayCountry", localeClass.GetStatic<AndroidJavaObject>("ENGLISH")
                         );
                     }
                 }
@@ -75,7 +75,7 @@ namespace GalleNo.FoodTruck
                 else if (systemLanguage == "Portuguese")
                 {
                     BMUserCareer.languageId = 5;
-                    if ( defaultLocale.Equals("Brazil"))
+                    if ( defaultCountry.Equals("Brazil"))
                     {
                         BMUserCareer.languageId = 6;
                     }

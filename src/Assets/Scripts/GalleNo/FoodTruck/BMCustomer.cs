@@ -318,12 +318,12 @@ namespace GalleNo.FoodTruck
                     BMGameplayManager.AddTipMoney(addMoney);
 
 
-                    float usedTime = timerDelay;
+                    float perfectServiceTime = timerDelay;
                     float fastServicePercentFullTime = startTime / 2f;
                     float perfectServiceBonus = BMUserCareer.customerPerfectServiceBonus;
                     float fastServiceBonus = BMUserCareer.customerFastServiceBonus;
                     float multiplier = 0f;
-                    if ((usedTime) >= startTime - (waitingTime - timerDelay ))
+                    if ((perfectServiceTime) >= startTime - (waitingTime - timerDelay ))
                     {
                         multiplier = perfectServiceBonus;
                     }

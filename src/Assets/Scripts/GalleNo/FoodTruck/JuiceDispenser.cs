@@ -23,21 +23,21 @@ namespace GalleNo.FoodTruck
 		public override void Awake()
 		{
 			base.Awake();
-			foreach(var jds in slots)
+			foreach(var slot in slots)
 			{
-				jds.Init(this);
+				slot.Init(this);
 			}
 			if(autoPrepare) StartCoroutine(AutoPrepare());
 		}
 
 		IEnumerator AutoPrepare()
 		{
-			WaitForSeconds wfs = new WaitForSeconds(0.2f);
+			WaitForSeconds delay = new WaitForSeconds(0.2f);
 			while (!UnityEngine.SceneManagement.SceneManager.GetSceneByName(BMScenesList.Gameplay).isLoaded ||
 			       UnityEngine.SceneManagement.SceneManager.GetSceneByName(BMScenesList.Loading).isLoaded)
-				yield return wfs;
+				yield return delay;
 
-			foreach(var jds in slots) jds.PrepareJuice();
+			foreach(var slot in slots) slot.PrepareJuice();
 			UpdatePrepareVolume();
 		}
 
@@ -48,24 +48,24 @@ namespace GalleNo.FoodTruck
 			foodContainer = null;
 			stopAction = false;
 			float minDist = -1f;
-			foreach(var jds in slots)
+			foreach(var slot in slots)
 			{
-				if(jds == null) continue;
-				if(jds.IsDone())
+				if(slot == null) continue;
+				if(slot.IsDone())
 				{
-					jds.Stop();
+					slot.Stop();
 					stopAction = true;
 					stopActionTime = Time.realtimeSinceStartup;
 				}
 					
-				if(jds.IsWaiting() || jds.IsOverdone())
+				if(slot.IsWaiting() || slot.IsOverdone())
 				{
-					float dist = Vector3.Distance(jds.transform.position, EventSystem.GetTouchPosition());
+					float dist = Vector3.Distance(slot.transform.position, EventSystem.GetTouchPosition());
 					if(minDist < 0f || dist < minDist)
 					{
 						minDist = dist;
-						foodContainer = jds.foodContainer;
-						ownerPosition = jds.transform.position;
+						foodContainer = slot.foodContainer;
+						ownerPosition = slot.transform.position;
 					}
 				}
 			}
@@ -99,12 +99,12 @@ namespace GalleNo.FoodTruck
 			if(!stopAction && !holdAction)
 			{
 				bool updateVolume = false;
-				foreach(var jds in slots)
+				foreach(var slot in slots)
 				{
-					if(jds != null && jds.IsEmpty())
+					if(slot != null && slot.IsEmpty())
 					{
 						updateVolume = true;
-						jds.PrepareJuice();
+						slot.PrepareJuice();
 						break;
 					}
 				}
@@ -127,15 +127,15 @@ namespace GalleNo.FoodTruck
 			if(foodContainer != null)
 			{
 				bool updateVolume = false;
-				foreach(var jds in slots)
+				foreach(var slot in slots)
 				{
-					if(jds != null && jds.foodContainer == foodContainer)
+					if(slot != null && slot.foodContainer == foodContainer)
 					{
-						jds.Clear();
+						slot.Clear();
 						if(autoPrepare)
 						{
 							updateVolume = true;
-							jds.PrepareJuice();
+							slot.PrepareJuice();
 						}
 						break;
 					}
@@ -148,9 +148,9 @@ namespace GalleNo.FoodTruck
 
 		protected void UpdatePrepareVolume()
 		{
-			foreach(var jds in slots)
+			foreach(var slot in slots)
 			{
-				if(jds != null) jds.isVolumeSet = false;
+				if(slot != null) slot.isVolumeSet = false;
 			}
 
 			int count = 0;
@@ -163,11 +163,11 @@ namespace GalleNo.FoodTruck
 				index = -1;
 				for(int i = 0; i < size; i++)
 				{
-					var jds = slots[i];
-					if(jds.IsPrepare() && !jds.isVolumeSet && (prepareState < 0f || jds.GetPrepareState() < prepareState))
+					var slot = slots[i];
+					if(slot.IsPrepare() && !slot.isVolumeSet && (prepareState < 0f || slot.GetPrepareState() < prepareState))
 					{
 						index = i;
-						prepareState = jds.GetPrepareState();
+						prepareState = slot.GetPrepareState();
 					}
 				}
 

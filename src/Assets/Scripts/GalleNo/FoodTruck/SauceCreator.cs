@@ -55,10 +55,10 @@ namespace GalleNo.FoodTruck
 			SoundsManager.PlaySound(SoundsName.fodder_refill);
 			yield return new WaitForSeconds(0.5f);
 
-			WaitForEndOfFrame w = new WaitForEndOfFrame();
+			WaitForEndOfFrame frame = new WaitForEndOfFrame();
 			while(amount < maxAmount && recovery)
 			{
-				yield return w;
+				yield return frame;
 				amount += Time.deltaTime * maxAmount / 8f;
 				amount = Mathf.Clamp(amount, 0f, maxAmount);
 				UpdateFillAmount();
