@@ -122,7 +122,7 @@ namespace host
 		{
 			GameObject g = Find(name);
 			if (g == null) return "no active object named " + name + "\n";
-			Selectable ui = g.GetComponent<Button>() ?? (Selectable)g.GetComponent<Toggle>() ?? g.GetComponentInParent<Button>() ?? (Selectable)g.GetComponentInParent<Toggle>();
+			Selectable ui = g.GetComponent<Button>() ?? g.GetComponent<Toggle>() ?? g.GetComponentInParent<Button>() ?? (Selectable)g.GetComponentInParent<Toggle>();
 			if (ui != null && g.GetComponent<Collider2D>() == null)
 			{
 				if (!ui.isActiveAndEnabled || !ui.IsInteractable()) { Wait(SettleSeconds); return name + " is not interactable\n"; }
@@ -201,7 +201,7 @@ namespace host
 			Camera cam = Camera.main;
 			Collider2D col = g.GetComponent<Collider2D>();
 			Vector3 world = col != null ? col.bounds.center : g.transform.position;
-			return cam != null ? (Vector2)cam.WorldToScreenPoint(world) : (Vector2)world;
+			return cam != null ? cam.WorldToScreenPoint(world) : world;
 		}
 
 		// ---------- reading the screen ----------
@@ -231,10 +231,10 @@ namespace host
 			return true;
 		}
 		static string OneLine(string s) { return s.Replace("\r", "").Replace("\n", " | "); }
-		static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
-		static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
-		static string C(Color c) { return "(" + F(c.r) + ", " + F(c.g) + ", " + F(c.b) + ", " + F(c.a) + ")"; }
-		static string N(UnityEngine.Object o) { return o == null ? "none" : o.name; }
+		static string FormatNumber(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
+		static string FormatVector(Vector3 v) { return "(" + FormatNumber(v.x) + ", " + FormatNumber(v.y) + ", " + FormatNumber(v.z) + ")"; }
+		static string FormatColor(Color c) { return "(" + FormatNumber(c.r) + ", " + FormatNumber(c.g) + ", " + FormatNumber(c.b) + ", " + FormatNumber(c.a) + ")"; }
+		static string NameOrNone(UnityEngine.Object o) { return o == null ? "none" : o.name; }
 
 		/// <summary>The object (first active, else first inactive of that name): state, transform, components, children.</summary>
 		public string Show(string name)
@@ -245,7 +245,7 @@ namespace host
 			Transform tr = g.transform;
 			o.Append(PathOf(g)).Append(g.activeInHierarchy ? " (active" : g.activeSelf ? " (inactive parent" : " (inactive")
 				.Append(", scene ").Append(g.scene.name).Append(")\n");
-			o.Append("  position ").Append(V(tr.position)).Append(" rotation ").Append(V(tr.eulerAngles)).Append(" scale ").Append(V(tr.localScale)).Append('\n');
+			o.Append("  position ").Append(FormatVector(tr.position)).Append(" rotation ").Append(FormatVector(tr.eulerAngles)).Append(" scale ").Append(FormatVector(tr.localScale)).Append('\n');
 			foreach (Component c in g.GetComponents<Component>())
 			{
 				string d = Describe(c);
@@ -265,24 +265,24 @@ namespace host
 			string off = c is Behaviour b && !b.enabled ? " (disabled)" : c is Renderer r && !r.enabled ? " (disabled)" : "";
 			switch (c)
 			{
-				case RectTransform rt: return "RectTransform anchoredPosition " + V(rt.anchoredPosition) + " size " + V(rt.rect.size);
+				case RectTransform rt: return "RectTransform anchoredPosition " + FormatVector(rt.anchoredPosition) + " size " + FormatVector(rt.rect.size);
 				case Transform _: return null;
 				case Text t: return "Text \"" + OneLine(t.text) + "\"" + off;
-				case Image i: return "Image sprite " + N(i.sprite) + (i.fillAmount < 1f ? " fill " + F(i.fillAmount) : "") + " color " + C(i.color) + off;
+				case Image i: return "Image sprite " + NameOrNone(i.sprite) + (i.fillAmount < 1f ? " fill " + FormatNumber(i.fillAmount) : "") + " color " + FormatColor(i.color) + off;
 				case Button bt: return "Button" + (bt.IsInteractable() ? " interactable" : " not interactable") + off;
 				case Toggle tg: return "Toggle " + (tg.isOn ? "on" : "off") + (tg.IsInteractable() ? "" : " not interactable") + off;
-				case Slider sl: return "Slider value " + F(sl.value) + off;
-				case Scrollbar sb: return "Scrollbar value " + F(sb.value) + off;
-				case ScrollRect sr: return "ScrollRect position (" + F(sr.horizontalNormalizedPosition) + ", " + F(sr.verticalNormalizedPosition) + ")" + off;
-				case CanvasGroup cg: return "CanvasGroup alpha " + F(cg.alpha) + (cg.interactable ? "" : " not interactable") + off;
-				case SpriteRenderer s: return "SpriteRenderer sprite " + N(s.sprite) + " color " + C(s.color) + " order " + s.sortingOrder + off;
+				case Slider sl: return "Slider value " + FormatNumber(sl.value) + off;
+				case Scrollbar sb: return "Scrollbar value " + FormatNumber(sb.value) + off;
+				case ScrollRect sr: return "ScrollRect position (" + FormatNumber(sr.horizontalNormalizedPosition) + ", " + FormatNumber(sr.verticalNormalizedPosition) + ")" + off;
+				case CanvasGroup cg: return "CanvasGroup alpha " + FormatNumber(cg.alpha) + (cg.interactable ? "" : " not interactable") + off;
+				case SpriteRenderer s: return "SpriteRenderer sprite " + NameOrNone(s.sprite) + " color " + FormatColor(s.color) + " order " + s.sortingOrder + off;
 				case Animator a:
-					return "Animator state " + (a.currentState ?? "none") + " time " + F(a.currentNormalizedTime) + " speed " + F(a.speed)
+					return "Animator state " + (a.currentState ?? "none") + " time " + FormatNumber(a.currentNormalizedTime) + " speed " + FormatNumber(a.speed)
 						+ string.Concat(a.Parameters.Select(kv => " " + kv.Key + "=" + kv.Value)) + off;
-				case AudioSource au: return "AudioSource " + N(au.clip) + (au.isPlaying ? " playing" : " stopped") + (au.loop ? " loop" : "") + " volume " + F(au.volume) + off;
+				case AudioSource au: return "AudioSource " + NameOrNone(au.clip) + (au.isPlaying ? " playing" : " stopped") + (au.loop ? " loop" : "") + " volume " + FormatNumber(au.volume) + off;
 				case ParticleSystem ps: return "ParticleSystem " + (ps.isPlaying ? "playing" : "stopped");
-				case BoxCollider2D bc: return "BoxCollider2D size " + V(bc.size) + off;
-				case Camera cam: return "Camera size " + F(cam.orthographicSize) + off;
+				case BoxCollider2D bc: return "BoxCollider2D size " + FormatVector(bc.size) + off;
+				case Camera cam: return "Camera size " + FormatNumber(cam.orthographicSize) + off;
 				default: return c.GetType().Name + off;
 			}
 		}

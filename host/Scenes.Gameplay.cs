@@ -1,9 +1,9 @@
 // Stand-in for the scenes where a level is played: Loading, Gameplay (kitchen devices, customers, HUD), Goal, Pause,
-// Score and Encyklopedia, and the prefabs they use: the menu card's dishes (table in /work/plan/DISHES.md), the
+// Score and Encyklopedia, and the prefabs they use: the menu card's dishes, the
 // customers (Resources "Customers/…", "BigCustomers/…"), the order bubble, "MoneyChangeEffect" and
 // "EncyklopediaDescription". The goal popup's animation events (HideEvent, CloseEvent) come at its clip's times.
 // Sprites are blank, so a View component writes what a device, a customer place or a money container shows into a
-// Text on it, for `show`. Names the host taps and drags: /work/plan/SCENES.md "Gameplay".
+// Text on it, for `show`.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -99,7 +99,7 @@ namespace host
 		/// <summary>Tutorials (Scenes.Tutorials.cs) add their objects to the Gameplay scene here.</summary>
 		static partial void BuildTutorials(GameplayRefs refs);
 
-		// Menu card (index = dish id, /work/plan/DISHES.md): name, ingredients "Type[/State]" (Normal if no state).
+		// Menu card (index = dish id): name, ingredients "Type[/State]" (Normal if no state).
 		static readonly (string name, string parts)[] DishTable =
 		{
 			("Bowl", "Bowl"), ("Milk", "Milk"), ("Sausage bowl", "Bowl Sausage/Fried"), ("Sausage", "Sausage"),
@@ -160,8 +160,8 @@ namespace host
 			NewAnimator(growEffect, "Grow", 1f);
 			growEffect.AddComponent<AnimationAutoDestroy>();
 
-			string[] cats = { "Cat 1", "Cat 2", "Dog 1", "Dog 2", "Bear 1" };
-			for (int i = 0; i < cats.Length; i++) Resources.Register("Customers/" + cats[i], CustomerPrefab(cats[i], i < 2 ? 1 : i < 4 ? 2 : 3, false));
+			string[] customers = { "Cat 1", "Cat 2", "Dog 1", "Dog 2", "Bear 1" };
+			for (int i = 0; i < customers.Length; i++) Resources.Register("Customers/" + customers[i], CustomerPrefab(customers[i], i < 2 ? 1 : i < 4 ? 2 : 3, false));
 			Resources.Register("BigCustomers/Big bear", CustomerPrefab("Big bear", 3, true));
 
 			GameObject effect = Engine.NewPrefab("MoneyChangeEffect");
@@ -338,13 +338,13 @@ namespace host
 			score.newDishImage = NewImage(score.newDish.transform, "NewDishImage");
 			score.newDish.SetActive(false);
 			score.newIngredient = NewUI("NewIngredient", t);
-			Transform n = score.newIngredient.transform;
-			score.newIngredientText = NewText(n, "NewIngredientTitle");
-			score.ingredientPanel = NewUI("IngredientPanel", n).GetComponent<RectTransform>();
+			Transform newIngredient = score.newIngredient.transform;
+			score.newIngredientText = NewText(newIngredient, "NewIngredientTitle");
+			score.ingredientPanel = NewUI("IngredientPanel", newIngredient).GetComponent<RectTransform>();
 			score.ingredientIcon = NewImage(score.ingredientPanel, "IngredientIcon");
 			score.ingredientName = NewText(score.ingredientPanel, "IngredientName");
-			score.ingredientInfoText = NewText(n, "IngredientInfo");
-			NewButton(n, "ShopButton", score.Shop, "TID_SHOP");
+			score.ingredientInfoText = NewText(newIngredient, "IngredientInfo");
+			NewButton(newIngredient, "ShopButton", score.Shop, "TID_SHOP");
 			score.ingredientsSprites = BMEquipmentParam.nameXML.Select(x => Placeholder(x)).ToArray();
 			score.playButton = NewButton(t, "NextButton", score.Play, "TID_NEXT").gameObject;
 			score.restartButton = NewButton(t, "RestartButton", score.Restart, "TID_RESTART").gameObject;
@@ -538,7 +538,7 @@ namespace host
 		{
 			growing = 0;
 			// counter: money containers, cloth, trash
-			r.money = Enumerable.Range(0, 4).Select(i => Device<MoneyContainer>(k, "MoneyContainer " + (i + 1), placeX[i], -0.4f)).ToArray();
+			r.money = Enumerable.Range(0, placeX.Length).Select(i => Device<MoneyContainer>(k, "MoneyContainer " + (i + 1), placeX[i], -0.4f)).ToArray();
 			foreach (MoneyContainer m in r.money) m.GetComponent<BoxCollider2D>().size = new Vector2(1.2f, 0.8f);
 			r.cloth = Device<CleaningCloth>(k, "Cloth", -8.5f, -0.5f);
 			r.cloth.towelRenderer = r.cloth.GetComponent<SpriteRenderer>();

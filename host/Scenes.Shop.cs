@@ -1,7 +1,7 @@
 // Stand-in for the shop scenes: FoodUpgrade (kitchen equipment, the old decoration list, candies, the oven tutorial)
 // and Decoration (decoration card with its levels and previews). A kitchen row is one object holding the KitchenItem
 // (toggle of BMEquipmentScreen's list) and the BMEquipmentItem of BMEquipmentScroll; its toggle selects the row in the
-// scroll (Active), whose item the upgrade button (BuyUpgradeBtn) buys. Names the host taps are listed in SCENES.md.
+// scroll (Active), whose item the upgrade button (BuyUpgradeBtn) buys.
 using System;
 using System.Linq;
 using GalleNo.FoodTruck;

@@ -1,6 +1,6 @@
 // Tutorials in the Gameplay scene: each Tutorial script on "Tutorial <Type>" under "Tutorials", its hints (a panel
 // at the top with a text, and a "…Hand" pointing at the device) and the devices from GameplayRefs; BMTutorialInfo fills
-// the first level's texts, the others are SetLabelText labels. Names the host taps: /work/plan/SCENES.md "Tutorials".
+// the first level's texts, the others are SetLabelText labels.
 using GalleNo.FoodTruck;
 using UnityEngine;
 using UnityEngine.UI;

@@ -20,7 +20,7 @@ namespace DG.Tweening
 	{
 		public static Ease defaultEaseType = Ease.OutQuad;
 		internal static readonly List<Tween> running = new List<Tween>();
-		sealed class Init_ : IDOTweenInit { public IDOTweenInit SetCapacity(int a, int b) { return this; } }
+		sealed class Init_ : IDOTweenInit { public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) { return this; } }
 
 		static DOTween()
 		{

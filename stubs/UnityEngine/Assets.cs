@@ -77,7 +77,7 @@ namespace UnityEngine
 		static Dictionary<string, object> data;
 		static string loadedFrom;
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
-		static Dictionary<string, object> D
+		static Dictionary<string, object> Entries
 		{
 			get
 			{
@@ -109,18 +109,18 @@ namespace UnityEngine
 		}
 
 		internal static void Reset() { data = null; loadedFrom = null; }
-		static void Set(string key, object v) { D[key] = v; Save(); }
+		static void Set(string key, object v) { Entries[key] = v; Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key, int defaultValue = 0) { return D.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return D.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return D.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void DeleteAll() { D.Clear(); Save(); }
+		public static int GetInt(string key, int defaultValue = 0) { return Entries.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Entries.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { return Entries.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+		public static void DeleteAll() { Entries.Clear(); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-			File.WriteAllLines(FilePath, D.OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv =>
+			File.WriteAllLines(FilePath, Entries.OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv =>
 				(kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Escape(kv.Key) + "\t" +
 				Escape(kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
 		}

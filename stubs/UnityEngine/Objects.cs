@@ -58,10 +58,10 @@ namespace UnityEngine
 			Engine.AddRoot(this, null);
 			foreach (Type t in components) AddComponent(t);
 		}
-		internal GameObject(string name, bool raw)
+		internal GameObject(string name, bool withTransform)
 		{
 			this.name = name;
-			if (raw) Attach(new Transform());
+			if (withTransform) Attach(new Transform());
 		}
 
 		public Transform transform { get { return (Transform)comps[0]; } }
@@ -178,12 +178,12 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal Engine.Messages msgs;
-		internal Engine.Messages M { get { return msgs ?? (msgs = Engine.MessagesOf(this)); } }
+		internal Engine.Messages Messages { get { return msgs ?? (msgs = Engine.MessagesOf(this)); } }
 
-		internal override void EngineAwake() { Engine.Call(this, M.awake); }
-		internal override void EngineEnable() { Engine.Call(this, M.onEnable); }
-		internal override void EngineDisable() { Engine.Call(this, M.onDisable); }
-		internal override void EngineDestroy() { Engine.Call(this, M.onDestroy); }
+		internal override void EngineAwake() { Engine.Call(this, Messages.awake); }
+		internal override void EngineEnable() { Engine.Call(this, Messages.onEnable); }
+		internal override void EngineDisable() { Engine.Call(this, Messages.onDisable); }
+		internal override void EngineDestroy() { Engine.Call(this, Messages.onDestroy); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName, object value = null)
@@ -214,8 +214,8 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type a, Type b) { m_Type0 = a; m_Type1 = b; }
-		public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 
 	/// <summary>Console log: written to <see cref="Output"/> (stderr by default, null = silent); errors also go to Engine.Errors.</summary>
