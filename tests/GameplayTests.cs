@@ -8,22 +8,22 @@ using Xunit;
 
 namespace tests
 {
-	// Issues 6 and 7: playing a level and the kitchen devices, through host commands on a fresh career.
+	// Playing a level and the kitchen devices, through host commands on a fresh career.
 	public class GameplayTests
 	{
 		string data;
-		Game g;
+		Game game;
 
-		string Do(string commands) { return string.Concat(commands.Split("; ").Select(c => g.Command(c))); }
-		string Show() { return g.Command("show"); }
+		string Do(string commands) { return string.Concat(commands.Split("; ").Select(c => game.Command(c))); }
+		string Show() { return game.Command("show"); }
 
 		/// <summary>A new player (own save folder) in level `level`; `codes` are console codes typed first (106 opens all,
 		/// 101 the next one; 999, always typed, ends the tutorials), `menu` commands run on the main menu before Play.</summary>
 		void Play(int level, string menu, params int[] codes)
 		{
 			data = Directory.CreateTempSubdirectory("foodtruck").FullName;
-			g = new Game(data);
-			g.Start();
+			game = new Game(data);
+			game.Start();
 			BMUserCareer.Reset();              // the career is loaded once a process (BMApplicationData): start it again here
 			BMUserCareer.Load();
 			BMConsoleScreen.alwaysBigGuyInScene = false;
@@ -51,7 +51,7 @@ namespace tests
 			{
 				string s = Show();
 				if (Regex.IsMatch(s, pattern)) return s;
-				g.Wait(0.5f);
+				game.Wait(0.5f);
 			}
 			throw new Exception("not seen: " + pattern + "\n" + Show());
 		}
@@ -82,7 +82,7 @@ namespace tests
 				if (s.Contains("scenes: Gameplay*, Score")) return s;
 				Match m = Regex.Match(s, @"(Customer place \d): \S+ \d wants (Milk|Sausage bowl)");
 				if (m.Success) Do("drag " + Q(Cook(m.Groups[2].Value)) + " " + Q(m.Groups[1].Value));
-				else g.Wait(0.5f);
+				else game.Wait(0.5f);
 				Collect();
 			}
 			throw new Exception("no score:\n" + Show());
@@ -110,7 +110,7 @@ namespace tests
 		{
 			Play(1);
 			string s = ServeAll();
-			g.Wait(6f);
+			game.Wait(6f);
 			s = Show();
 			Assert.Contains("ScoreTitle: Level 1 completed", s);
 			Assert.Contains("ScoreStar 1: *", s);
@@ -139,7 +139,7 @@ namespace tests
 		{
 			Play(1, 150);
 			string s = "";
-			for (int i = 0; i < 120 && !s.Contains("Big bear wants"); i++) { g.Wait(0.5f); s = Show(); }
+			for (int i = 0; i < 120 && !s.Contains("Big bear wants"); i++) { game.Wait(0.5f); s = Show(); }
 			Match m = Regex.Match(s, @"Customer place (\d): Big bear wants \w[^,\n]*, ");     // two customers' orders
 			Assert.True(m.Success);
 			Assert.DoesNotContain("Customer place " + (int.Parse(m.Groups[1].Value) + 1) + ": ", s);   // the next place is its too
@@ -168,11 +168,11 @@ namespace tests
 			Do("wait 8; tap ShopButton; wait 1");
 			Assert.Contains("scenes: FoodUpgrade*", Show());
 			Play(1);
-			g.Wait(115f);
+			game.Wait(115f);
 			Assert.Contains("ScoreTitle: Level failed", Show());
 			Do("wait 4; tap RestartButton");
 			Until("GoalTitle: Level 1", 5f);
-			g.Wait(115f);
+			game.Wait(115f);
 			Do("wait 4; tap HomeButton; wait 1");
 			Assert.Contains("scenes: MainMenu*", Show());
 		}
@@ -181,11 +181,11 @@ namespace tests
 		public void LastLevelEndsWithCongratulations()
 		{
 			Play(60, 106);
-			g.Wait(200f);
+			game.Wait(200f);
 			Assert.Contains("scenes: Congratulations*", Show());
 		}
 
-		// ---------- kitchen devices (issue 7): what a device makes is served, what it spoils only the trash takes ----------
+		// ---------- kitchen devices: what a device makes is served, what it spoils only the trash takes ----------
 
 		[Fact]
 		public void MilkOverflowsAndOnlyTheTrashTakesIt()
@@ -320,7 +320,7 @@ namespace tests
 			Play(1, "tap KitchenButton; wait 3; tap TutorialInfo; tap BuyCandy; tap BuyCandy; tap BackButton; wait 1");
 			Assert.Contains("Candies: 2 of 3\n", Show());
 			string place = WaitFor("Milk");
-			g.Wait(10f);
+			game.Wait(10f);
 			int before = int.Parse(Regex.Match(Show(), place + @": .*patience (\d+)%").Groups[1].Value);
 			Do("drag Candies " + Q(place));
 			Assert.True(int.Parse(Regex.Match(Show(), place + @": .*patience (\d+)%").Groups[1].Value) > before + 15);
@@ -331,7 +331,7 @@ namespace tests
 		public void ClothWipesTheDirtThatGrowsWhilePlaying()
 		{
 			Play(1);
-			g.Wait(40f);
+			game.Wait(40f);
 			int dirt = int.Parse(Regex.Match(Show(), @"Cloth: dirt (\d+)%").Groups[1].Value);
 			Assert.True(dirt >= 10);
 			Do("rub Cloth 4");

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace tests
 {
-	// Issue 5: the menu screens, each job through the host as a player.
+	// The menu screens, each job through the host as a player.
 	public class MenuTests
 	{
 		const string Menu = "wait 6; ";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace tests
 {
-	// Issue 9: the shop, through the host's commands on an in-process game with its own save folder
+	// The shop, through the host's commands on an in-process game with its own save folder
 	// (BMApplicationData loads the career on its first start only: set as a new process has it).
 	public class ShopTests
 	{

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace tests
 {
-	// Issues 2, 3, 4: the start, languages, sounds, saved career and reset, each through the host as a player.
+	// The start, languages, sounds, saved career and reset, each through the host as a player.
 	public class StartTests
 	{
 		const string Menu = "wait 6; ";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace tests
 {
-	// Issue 8: the tutorials, through the host on a fresh career.
+	// The tutorials, through the host on a fresh career.
 	public class TutorialTests
 	{
 		const string Level1 = "wait 6; tap PlayButton; wait 1; tap \"Level 1\"; wait 6; show";
