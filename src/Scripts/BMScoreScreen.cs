@@ -35,7 +35,7 @@ namespace GalleNo.FoodTruck {
     bool[] showStar = new bool[3];
     bool newIngredientAvailable;
     float ingredientTime;
-    int ingredientID;
+    int ingredientIndex;
     
     Sprite[] newUnlockSprites;
     
@@ -253,12 +253,12 @@ namespace GalleNo.FoodTruck {
       if ((newIngredientAvailable) && (newIngredientDelay<=0)) {
         if (ingredientTime == 0) {
           ingredientPanel.localScale = Vector3.zero;
-          ingredientID ++;
-          if (ingredientID >= BMUserCareer.newUnlockList.Count) {
-            ingredientID = 0;
+          ingredientIndex ++;
+          if (ingredientIndex >= BMUserCareer.newUnlockList.Count) {
+            ingredientIndex = 0;
           }
-          ingredientIcon.sprite = newUnlockSprites[ingredientID];
-          ingredientName.text = BMLanguagePack.GetTranslatedString(BMEquipmentParam.name[BMUserCareer.newUnlockList[ingredientID]]);
+          ingredientIcon.sprite = newUnlockSprites[ingredientIndex];
+          ingredientName.text = BMLanguagePack.GetTranslatedString(BMEquipmentParam.name[BMUserCareer.newUnlockList[ingredientIndex]]);
         }
         ingredientTime += Time.deltaTime;
         if (ingredientTime < 3f) {
@@ -320,7 +320,7 @@ namespace GalleNo.FoodTruck {
       AddMoney ();
       SoundsManager.PlaySound (SoundsName.menu1);
       SoundsManager.StopMusic ();
-      BMEquipmentScreen.showEquipmentItem = BMUserCareer.newUnlockList[ingredientID];
+      BMEquipmentScreen.showEquipmentItem = BMUserCareer.newUnlockList[ingredientIndex];
       SceneManager.LoadScene (BMScenesList.FoodUpgrade, LoadSceneMode.Single);
     }
     
